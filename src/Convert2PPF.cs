@@ -11,9 +11,7 @@ using DraviTix.Classes.Coding;
 using DraviTix.Classes.Config;
 using DraviTix.Models.Enums;
 using Emgu.CV;
-using Emgu.CV.Structure;
 using Emgu.CV.CvEnum;
-using Emgu.CV.Util;
 using static DraviTix.Classes.Config.ConfigBase;
 using ImageMagick;
 
@@ -316,7 +314,7 @@ namespace DraviTix
             double dPPFNewWidth = (double)separation.ImageWidth / (double)separation.ImageHeight;
             int iPPFNewHeigth = (iPPFWidthMM / dPPFNewWidth).ToInt();
 
-            separation.PreviewImage?.Resize(iPPFWidthMM, 0);
+            separation.PreviewImage?.Resize((uint)iPPFWidthMM, 0);
             separation.ImageWidth = iPPFWidthMM;
             separation.ImageHeight = iPPFNewHeigth;
             separation.ImageResolutionWidth = 25.4;
@@ -356,7 +354,7 @@ namespace DraviTix
             double dPPFNewWidth = (double)separation.ImageWidth / (double)separation.ImageHeight;
             int iPPFNewHeigth = (iPPFWidthMM / dPPFNewWidth).ToInt();
 
-            separation.PreviewImage?.Resize(iPPFWidthMM, 0);
+            separation.PreviewImage?.Resize((uint)iPPFWidthMM, 0);
 
             separation.ImageWidth = iPPFWidthMM;
             separation.ImageHeight = iPPFNewHeigth;
@@ -414,7 +412,7 @@ namespace DraviTix
                 if (matPic == null || matPic.GetData(true) == null)
                 {
                     System.Runtime.InteropServices.Marshal.FreeHGlobal(imagePtr);
-                    MagickImage tmpP = new MagickImage(ImageMagick.MagickColors.Transparent, width, height);
+                    MagickImage tmpP = new MagickImage(ImageMagick.MagickColors.Transparent, (uint)width, (uint)height);
                     return tmpP;
                 }
             }
@@ -422,7 +420,7 @@ namespace DraviTix
             {
                 LogFiles.SaveLogFile("build mat: " + ex.Message, 3);
                 System.Runtime.InteropServices.Marshal.FreeHGlobal(imagePtr);
-                MagickImage tmpP = new MagickImage(ImageMagick.MagickColors.Transparent, width, height);
+                MagickImage tmpP = new MagickImage(ImageMagick.MagickColors.Transparent, (uint)width, (uint)height);
                 return tmpP;
             }
 

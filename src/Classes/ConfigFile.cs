@@ -241,10 +241,11 @@ namespace DraviTix.Classes
         }
 
         /// <summary>
-        /// Path for executables, toolExec and GhostScript
+        /// Path for executables, toolExec and GhostScript; this machine's address (LocalIP)
         /// </summary>
         private static void LoadItems()
         {
+            ConfigBase.LocalIP = GetSetting(m_const.GENERAL, m_const.LOCALIP, "");
             m_strPath_GhostScript = Path.Combine(Application.StartupPath, "gsc.exe");
 
             if (!File.Exists(m_strPath_GhostScript))

@@ -16,6 +16,7 @@ namespace DraviTix.Classes
         public string STRIPSIZE = "StripSize";
         public string GROUPSIZE = "GroupSize";
         public string LOGACTIVE = "LogActive";
+        public string LOCALIP = "LocalIP";
 
         public string strPathFile_InputJob = "";
         public string strPathFileGhostScript = "";

@@ -69,7 +69,7 @@ namespace DraviTix.Classes
 
         private static void SendMessage(string message)
         {
-            UdpClient u = new UdpClient();
+            UdpClient u = new UdpClient() { EnableBroadcast = true };
             byte[] sendBytes = System.Text.Encoding.ASCII.GetBytes(message.
               Replace("#time#", DateTime.Now.ToString("s")));
             u.BeginSend(sendBytes, sendBytes.Length, strBroadcastingAdr, localPort,

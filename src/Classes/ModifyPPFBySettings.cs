@@ -58,8 +58,8 @@ namespace DraviTix.Classes
 
                 if (!ConfigBase.light_version)
                 {
-                    ppf.Front?.PreviewFullImage?.Resize(ppf.Front.FirstSepPreviewWidth, 0);
-                    ppf.Back?.PreviewFullImage?.Resize(ppf.Back.FirstSepPreviewWidth, 0);
+                    ppf.Front?.PreviewFullImage?.Resize((uint)ppf.Front.FirstSepPreviewWidth, 0);
+                    ppf.Back?.PreviewFullImage?.Resize((uint)ppf.Back.FirstSepPreviewWidth, 0);
                 }
                 if (ConfigBase.ValidDongle <= 0)
                 {
@@ -139,7 +139,7 @@ namespace DraviTix.Classes
             image.Alpha(AlphaOption.Opaque);
             using (var text = new MagickImage($"label:demo", readSettings))
             {
-                image.Composite(text, readSettings.Width / 2 ?? 0, readSettings.Height / 2 ?? 0, CompositeOperator.Over);
+                image.Composite(text, (int)(readSettings.Width / 2 ?? 0), (int)(readSettings.Height / 2 ?? 0), CompositeOperator.Over);
             }
             return image;
         }
@@ -312,7 +312,7 @@ namespace DraviTix.Classes
             // something to be layered onto; if no size is known it stays null.
             if (_imageOut == null && _previewWidth > 0 && _previewHeight > 0)
             {
-                _imageOut = new MagickImage(MagickColors.White, _previewWidth.ToInt(), _previewHeight.ToInt());
+                _imageOut = new MagickImage(MagickColors.White, (uint)_previewWidth.ToInt(), (uint)_previewHeight.ToInt());
                 _imageOut.ColorSpace = ColorSpace.CMYK;
                 _imageOut.ConvertTIFFtoPNG();
             }
@@ -335,7 +335,7 @@ namespace DraviTix.Classes
             {
                 // Resized to the first separation's width with height 0, letting the aspect ratio
                 // set the height; throws if the side has no separations.
-                side.PreviewFullImage?.Resize(side.separations[0].ImageWidth.ToInt(), 0);
+                side.PreviewFullImage?.Resize((uint)side.separations[0].ImageWidth.ToInt(), 0);
             }
 
             return side;

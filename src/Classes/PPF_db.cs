@@ -183,7 +183,7 @@ namespace DraviTix.Classes
         /// </summary>
         public List<int> size { get { if (Front?.separations?.Count > 0) return new List<int>() { Front.separations[0].ImageWidth.ToInt(), Front.separations[0].ImageHeight.ToInt() }; else if (Back?.separations?.Count > 0) return new List<int>() { Back.separations[0].ImageWidth.ToInt(), Back.separations[0].ImageHeight.ToInt() }; return new List<int>(); } }
         public string Date { get; set; }
-        public Config Config { get; set; }
+        public Models.Config Config { get; set; }
         public string SchemeName { get; set; }
         public string SchemeFormat { get; set; }
         public string ClientIP { get; set; }

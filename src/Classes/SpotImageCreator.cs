@@ -81,7 +81,7 @@ namespace DraviTix.Classes
                         Stopwatch stopwatch = new Stopwatch();
                         stopwatch.Start();
                         ColorValues spotDb = new ColorValues(element.Name, ipDB, portDB);
-                        var color =  ColorRGB.FromMagickColor(MagickColor.FromRgb((byte)spotDb.RGBColor[0].ToInt(), (byte)spotDb.RGBColor[1].ToInt(), (byte)spotDb.RGBColor[2].ToInt()));
+                        var color =  ImageMagick.Colors.ColorRGB.FromMagickColor(MagickColor.FromRgb((byte)spotDb.RGBColor[0].ToInt(), (byte)spotDb.RGBColor[1].ToInt(), (byte)spotDb.RGBColor[2].ToInt()));
                         element.PreviewImageOrg.ConvertGray2Color(color, true);
                         finalSpot = ImageOrientationComposition(CMYKPreview, element.PreviewImageOrg, orientationIndex, CompositeOperator.Over, Channels.All);
                         stopwatch.Stop();

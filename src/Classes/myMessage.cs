@@ -75,7 +75,7 @@ namespace DraviTix.Classes
         public MessageType messageType { get; set; }
         public string id { get; set; }
         public string job_name { get; set; }
-        public Config config { get; set; }
+        public Models.Config config { get; set; }
         public JobNameScheme scheme { get; set; }
 
         public string message { get; set; }

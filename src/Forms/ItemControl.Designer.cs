@@ -1,4 +1,4 @@
-namespace DraviTix.Forms
+namespace DraviTix
 {
     partial class ItemControl
     {

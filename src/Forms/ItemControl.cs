@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace DraviTix.Forms
+namespace DraviTix
 {
     /// <summary>
     /// 속성 리스트의 항목

@@ -25,7 +25,8 @@ namespace DraviTix.Models
 
         /// <summary>
         /// Returns the matched alias, not the colour name, or "" when none matches. Lists are
-        /// checked black, cyan, magenta, yellow, and within a list the last matching alias wins.
+        /// checked black, cyan, magenta, yellow, and within a list the first matching alias wins,
+        /// so the full name, listed first, comes before its letter: "Job_1_Black" gives "black".
         /// </summary>
         public string IsColorNameOnLastPosition(string name)
         {
@@ -34,28 +35,28 @@ namespace DraviTix.Models
             // "k".
             black.ForEach(el => 
             { 
-                if (name.ToLower().EndsWith(el, StringComparison.Ordinal)) res = el;
+                if (res == "" && name.ToLower().EndsWith(el, StringComparison.Ordinal)) res = el;
             });
 
             if (res != "") return res;
 
             cyan.ForEach(el =>
             {
-                if (name.ToLower().EndsWith(el, StringComparison.Ordinal)) res = el;
+                if (res == "" && name.ToLower().EndsWith(el, StringComparison.Ordinal)) res = el;
             });
 
             if (res != "") return res;
 
             magenta.ForEach(el =>
             {
-                if (name.ToLower().EndsWith(el, StringComparison.Ordinal)) res = el;
+                if (res == "" && name.ToLower().EndsWith(el, StringComparison.Ordinal)) res = el;
             });
 
             if (res != "") return res;
 
             yellow.ForEach(el =>
             {
-                if (name.ToLower().EndsWith(el, StringComparison.Ordinal)) res = el;
+                if (res == "" && name.ToLower().EndsWith(el, StringComparison.Ordinal)) res = el;
             });
 
             return res;

@@ -78,7 +78,7 @@ namespace DraviTix.Models
         public string client_name { get; set; }
         public string client_ip { get; set; }
  
-        public LogsDocWrite(string _messageType, string _id, string _job_name, myDateTime _time, string _info, string _status, string _error, Classes.Config _config, Classes.JobNameScheme _scheme, RgbColors _rgb_colors, string _client_name, string _client_ip)
+        public LogsDocWrite(string _messageType, string _id, string _job_name, myDateTime _time, string _info, string _status, string _error, Config _config, JobNameScheme _scheme, RgbColors _rgb_colors, string _client_name, string _client_ip)
         {
             this.type = _messageType;
             this._id =_id;
@@ -100,15 +100,15 @@ namespace DraviTix.Models
     /// </summary>
     internal class LogsDoc: LogsDocWrite
     {
-        private Classes.Config cfg { get; set; }
-        private Classes.JobNameScheme sch { get; set; }
+        private Config cfg { get; set; }
+        private JobNameScheme sch { get; set; }
         public Object _attachments { get; set; }
 
         /// <summary>
         /// The base constructor already sets every shared field; this body sets them again and also
         /// keeps the config and scheme objects.
         /// </summary>
-        public LogsDoc(string _messageType, string _id, string _job_name, myDateTime _time, string _info, string _status, string _error, Classes.Config _config, Classes.JobNameScheme _scheme, RgbColors _rgb_colors, string _client_name, string _client_ip) : base(_messageType, _id, _job_name, _time, _info, _status, _error, _config, _scheme, _rgb_colors, _client_name, _client_ip)
+        public LogsDoc(string _messageType, string _id, string _job_name, myDateTime _time, string _info, string _status, string _error, Config _config, JobNameScheme _scheme, RgbColors _rgb_colors, string _client_name, string _client_ip) : base(_messageType, _id, _job_name, _time, _info, _status, _error, _config, _scheme, _rgb_colors, _client_name, _client_ip)
         {
             this.type = _messageType;
             this._id = _id;

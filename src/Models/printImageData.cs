@@ -140,6 +140,14 @@ namespace DraviTix.Models
             this.ImageResolutionWidth = _copy.ImageResolutionWidth;
             this.PreviewImage = new MagickImage(_copy.PreviewImage);
         }
+
+        /// <summary>
+        /// Overall coverage of the plate: the mean of its slices, 0 when none were calculated.
+        /// </summary>
+        public double GetFullCoverage()
+        {
+            return (this.Keys?.Count > 0) ? this.Keys.Average() : 0;
+        }
         public void Dispose()
         {
             this.PreviewImage?.Dispose();
@@ -291,7 +299,7 @@ namespace DraviTix.Models
                 {
                     if (s.PreviewImageOrg == null)
                         return w;
-                    return s.PreviewImageOrg.Width;
+                    return (int)s.PreviewImageOrg.Width;
                 }
                 return w;
             }
@@ -306,7 +314,7 @@ namespace DraviTix.Models
                 {
                     if (s.PreviewImageOrg == null)
                         return w;
-                    return s.PreviewImageOrg.Height;
+                    return (int)s.PreviewImageOrg.Height;
                 }
                 return w;
             }
@@ -321,7 +329,7 @@ namespace DraviTix.Models
                 {
                     if (s.PreviewImage == null)
                         return w;
-                    return s.PreviewImage.Width;
+                    return (int)s.PreviewImage.Width;
                 }
                 return w;
             }
@@ -336,7 +344,7 @@ namespace DraviTix.Models
                 {
                     if (s.PreviewImage == null)
                         return h;
-                    return s.PreviewImage.Height;
+                    return (int)s.PreviewImage.Height;
                 }
                 return h;
             }

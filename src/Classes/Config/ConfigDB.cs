@@ -8,6 +8,7 @@ using System.Linq;
 
 namespace DraviTix.Classes.Config
 {
+    using Config = DraviTix.Models.Config;
     class ConfigDB : IEnumerable<Config>, IDisposable
     {
         private String NameDB = "inkzone_sliced_jobs";
@@ -95,7 +96,7 @@ namespace DraviTix.Classes.Config
         }
         internal void ReplacePress(string clientIP, string newPressName)
         {
-            LogFiles.SaveLogFile(string.Format("{0} - {1} ", clientIP, newPressName), LogFiles.OptionLog.CONFIG);
+            LogFiles.SaveLogFile(string.Format("{0} - {1} ", clientIP, newPressName), LogFiles.LOG_INFO);
             bool bChanged = false;
             Configs.configs.ForEach(cnf =>
             {
@@ -106,7 +107,7 @@ namespace DraviTix.Classes.Config
                     if ((cl.ip == clientIP && !cl.IsLocalIP() &&  newPressName.Trim().Length > 0) 
                     && cl.press_name != newPressName )
                     {
-                        LogFiles.SaveLogFile(string.Format("{0} - {1} - {2} - {3} - {4} - {5} - {6}", cnf.id, cl.name, cl.ip, clientIP, cl.IsLocalIP(), cl.press_name, newPressName), LogFiles.OptionLog.CONFIG);
+                        LogFiles.SaveLogFile(string.Format("{0} - {1} - {2} - {3} - {4} - {5} - {6}", cnf.id, cl.name, cl.ip, clientIP, cl.IsLocalIP(), cl.press_name, newPressName), LogFiles.LOG_INFO);
                         cl.press_name = newPressName;
                         bChanged = true;
                     }

@@ -23,9 +23,9 @@ namespace DraviTix.Classes.LicGS
             page.Size = PageSize.A4;
 
             XGraphics gfx = XGraphics.FromPdfPage(page);
-            XFont fontTitle = new XFont("Calibri", 20, XFontStyle.Bold);
-            XFont fontH = new XFont("Calibri", 14, XFontStyle.Regular);
-            XFont fontF = new XFont("Calibri", 10, XFontStyle.Regular);
+            XFont fontTitle = new XFont("Calibri", 20, XFontStyleEx.Bold);
+            XFont fontH = new XFont("Calibri", 14, XFontStyleEx.Regular);
+            XFont fontF = new XFont("Calibri", 10, XFontStyleEx.Regular);
             int x = 30;
             int y = 20;
 

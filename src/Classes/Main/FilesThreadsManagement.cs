@@ -80,7 +80,7 @@ namespace DraviTix.Classes.Main
         }
         RunFiles4Config StartThread(string _configName, int index)
         {
-            LogFiles.SaveLogFile("start config: " + _configName, LogFiles.logging.debug_1);
+            LogFiles.SaveLogFile("start config: " + _configName, LogFiles.LOG_INFO);
             RunFiles4Config rfc = new RunFiles4Config(_configName);
             rfc.EventEndThread += RunFile4Config_ends;
             rfc.StartSearchingFiles(index);

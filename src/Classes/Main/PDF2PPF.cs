@@ -40,7 +40,7 @@ namespace DraviTix.Classes.Main
             }
             catch (Exception exc)
             {
-                Classes.Main.LogFiles.SaveLogFile(("Failed load PPF file! " + exc.Message), 1);
+                LogFiles.SaveLogFile(("Failed load PPF file! " + exc.Message), 1);
                 error = exc.Message;
                 ppf = null;
             }
@@ -123,7 +123,7 @@ namespace DraviTix.Classes.Main
                 ss.Name = _sepName;
                 ss.ImageWidth = sepImage.Width;
                 ss.ImageHeight = sepImage.Height;
-                ss.BitPerComp = sepImage.Depth;
+                ss.BitPerComp = (int)sepImage.Depth;
                 ss.ImageComponents = 1;
                 ss.ImageByteAlign = 1;
                 // Six-entry matrix in the order width, 0, 0, height, 0, 0, which maps the unit
@@ -131,7 +131,7 @@ namespace DraviTix.Classes.Main
                 ss.ImageMatrix = new List<double>() { ss.ImageWidth, 0, 0, ss.ImageHeight, 0, 0 };
                 ss.ImageResolutionWidth = sepImage.Density.ChangeUnits(DensityUnit.PixelsPerInch).X;
                 ss.ImageResolutionHeight = sepImage.Density.ChangeUnits(DensityUnit.PixelsPerInch).Y;
-                ss.ImageEncoding = sepImage.EncodingGeometry == null ? "" : sepImage.EncodingGeometry.ToString();
+                ss.ImageEncoding = "";
                 ss.ImageCompression = sepImage.Compression.ToString();
                 ss.ImageDataSize = 0;
 
@@ -139,7 +139,7 @@ namespace DraviTix.Classes.Main
                 // preview is then resized to that many pixels, with height 0 so the aspect ratio
                 // is kept.
                 int scaleMm = ExtendedMethods.PixelToMm(ss.ImageWidth, ss.DPI, 1);
-                sepImage?.Resize(scaleMm, 0);
+                sepImage?.Resize((uint)scaleMm, 0);
                 ss.PreviewImage = sepImage;
                 // Copy taken after the resize, so PreviewImageOrg holds the scaled image and not
                 // the full-resolution one.
@@ -177,7 +177,7 @@ namespace DraviTix.Classes.Main
             List<gsImage> gsFiles = new List<gsImage>();
             try
             {
-                string appGS = Config.ConfigFile.Path_GhostScript;
+                string appGS = ConfigFile.Path_GhostScript;
                 // Without a Ghostscript executable the list stays empty, so the PPF ends up with
                 // no separations and no preview.
                 if (!File.Exists(appGS)) { return gsFiles; }
@@ -206,7 +206,7 @@ namespace DraviTix.Classes.Main
 
                 string[] tifList = Directory.GetFiles(PathTemp, string.Format("{0}*.tif", filenameGuid));
 
-                Classes.Main.LogFiles.SaveLogFile(string.Format("separations {0}", tifList.Length), 3); // Debug
+                LogFiles.SaveLogFile(string.Format("separations {0}", tifList.Length), 3); // Debug
                 // If nothing has appeared yet, the folder is polled up to 3 more times at 5 s
                 // intervals, at most about 15 s, before giving up with an empty list.
                 int wait = 3;
@@ -214,7 +214,7 @@ namespace DraviTix.Classes.Main
                 {
                     System.Threading.Thread.Sleep(5000);
                     tifList = Directory.GetFiles(PathTemp, string.Format("{0}*.tif", filenameGuid));
-                    Classes.Main.LogFiles.SaveLogFile(string.Format("separations {0}", tifList.Length), 3); // Debug
+                    LogFiles.SaveLogFile(string.Format("separations {0}", tifList.Length), 3); // Debug
                     wait--;
                 }
 
@@ -238,7 +238,7 @@ namespace DraviTix.Classes.Main
                 }
 
             }
-            catch (Exception ex) { Classes.Main.LogFiles.SaveLogFile("convert files sep: " + ex.Message, 1); }
+            catch (Exception ex) { LogFiles.SaveLogFile("convert files sep: " + ex.Message, 1); }
             return gsFiles;
         }
 

@@ -185,13 +185,13 @@ namespace DraviTix.Classes.Main
                 mySep.Name = _sepName;
                 mySep.ImageWidth = sepImage.Width;
                 mySep.ImageHeight = sepImage.Height;
-                mySep.BitPerComp = sepImage.Depth;
+                mySep.BitPerComp = (int)sepImage.Depth;
                 mySep.ImageComponents = 1;
                 mySep.ImageByteAlign = 1;
                 mySep.ImageMatrix = new List<double>() { mySep.ImageWidth, 0, 0, mySep.ImageHeight, 0, 0 };
                 mySep.ImageResolutionWidth = sepImage.Density.ChangeUnits(DensityUnit.PixelsPerInch).X;
                 mySep.ImageResolutionHeight = sepImage.Density.ChangeUnits(DensityUnit.PixelsPerInch).Y;
-                mySep.ImageEncoding = sepImage.EncodingGeometry == null ? "" : sepImage.EncodingGeometry.ToString();
+                mySep.ImageEncoding = "";
                 mySep.ImageCompression = sepImage.Compression.ToString();
                 mySep.ImageDataSize = 0;
 
@@ -204,7 +204,7 @@ namespace DraviTix.Classes.Main
                 Stopwatch sw = new Stopwatch();
                 sw.Start();
                 if (ConfigBase.light_version) res = 1280;
-                sepImage?.Scale(res, 0);
+                sepImage?.Scale((uint)res, 0);
                 sw.Stop();
 
                 mySep.PreviewImage = sepImage;

@@ -1,0 +1,5 @@
+using System.Windows.Forms;
+namespace DraviTix.Forms
+{
+    public partial class Settings : Form { }
+}

@@ -1,0 +1,59 @@
+using DraviTix.Classes;
+using DraviTix.Classes.Config;
+using MyDataBase;
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
+namespace DraviTix.Tests
+{
+    /// <summary>
+    /// Runs before any test: the native libraries as the program loads them, the INI file with
+    /// LocalIP, and a clean database on the test command's server.
+    /// </summary>
+    internal static class TestSetup
+    {
+        public const string NameDB = "inkzone_sliced_jobs";
+
+        [ModuleInitializer]
+        internal static void Init()
+        {
+            Program.LoadNativeLibraries(AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        /// <summary>
+        /// A new folder under the system's temp folder.
+        /// </summary>
+        public static string NewFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "dravitix-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>
+        /// Empties the database and sets ConfigBase as the start leaves it with LocalIP 127.0.0.1.
+        /// </summary>
+        public static void ResetDatabase()
+        {
+            string ini = Path.Combine(NewFolder(), "DraviTix.ini");
+            File.WriteAllText(ini, "[GENERAL]\nLocalIP=127.0.0.1\n");
+            ConfigFile.LoadFile(ini);
+            var request = System.Net.WebRequest.Create($"http://127.0.0.1:5984/{NameDB}");
+            request.Method = "DELETE";
+            request.Proxy = null;
+            try { request.GetResponse().Close(); } catch (System.Net.WebException) { }
+            ConfigBase.Configs = new System.Collections.Generic.List<Models.Config>();
+            ConfigBase.Schemes = new System.Collections.Generic.List<Models.JobNameScheme>();
+            ConfigBase.TransparentColors = new System.Collections.Generic.List<Models.TransparentColor>();
+            ConfigBase.colorMap = new Models.ColorMap();
+            ConfigBase.PathTemp = NewFolder();
+        }
+    }
+}
