@@ -246,10 +246,12 @@ namespace DraviTix.Classes
 
         #region Images
         /// <summary>
-        /// Sets the image to PNG in place and returns it.
+        /// Makes the image a PNG in place, a CMYK image turned into RGB, and returns it.
         /// </summary>
         public static MagickImage ConvertTIFFtoPNG(this MagickImage _image)
         {
+            if (_image.ColorSpace == ColorSpace.CMYK)
+                _image.ColorSpace = ColorSpace.sRGB;
             _image.Format = MagickFormat.Png;
             return _image;
         }
@@ -267,6 +269,7 @@ namespace DraviTix.Classes
                 if (_inkIsDark)
                     mask.Negate();
                 _image.Alpha(AlphaOption.Off);
+                _image.ColorSpace = ColorSpace.sRGB;
                 _image.ColorType = ColorType.TrueColor;
                 _image.Evaluate(Channels.Red, EvaluateOperator.Set, _color.R);
                 _image.Evaluate(Channels.Green, EvaluateOperator.Set, _color.G);

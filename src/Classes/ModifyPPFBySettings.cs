@@ -281,23 +281,28 @@ namespace DraviTix.Classes
                     _previewWidth = sep.PreviewImageOrg.Width;
                     _previewHeight = sep.PreviewImageOrg.Height;
                 }
+                else
+                {
+                    // A missing ink keeps its place, so each ink lands in its own channel.
+                    imagesCMYK.Add(null);
+                }
 
             }
 
             MagickImage _imageOut = null;
             using (var collection = new MagickImageCollection())
             {
-                for (int i = 0; i < imagesCMYK.Count; i++)
+                for (int i = 0; i < imagesCMYK.Count && _previewWidth > 0; i++)
                 {
                     if (negativSeparation)
-                        imagesCMYK[i].Negate();
-                    collection.Add(imagesCMYK[i]);
+                        imagesCMYK[i]?.Negate();
+                    // A black channel adds no ink.
+                    collection.Add(imagesCMYK[i] ?? new MagickImage(MagickColors.Black, (uint)_previewWidth, (uint)_previewHeight));
                 }
 
                 if (collection.Count > 0)
                 {
-                    // Combine takes the channels in collection order, so a missing ink shifts the
-                    // remaining ones into the wrong CMYK channels.
+                    // Combine takes the channels in collection order: cyan, magenta, yellow, black.
                     _imageOut = (MagickImage)collection.Combine(ColorSpace.CMYK);
                     _imageOut.ConvertTIFFtoPNG();
                 }

@@ -54,6 +54,8 @@ namespace DraviTix.Tests
             ConfigBase.TransparentColors = new System.Collections.Generic.List<Models.TransparentColor>();
             ConfigBase.colorMap = new Models.ColorMap();
             ConfigBase.PathTemp = NewFolder();
+            // The start's ConfigDB stores the design document.
+            new ConfigDB();
         }
     }
 }
