@@ -8,7 +8,6 @@ using MyDataBase;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using Xunit;
 
@@ -52,16 +51,11 @@ namespace DraviTix.Tests
                 Assert.Contains("2_Front_Cyan.png", attachments);
                 Assert.Contains("2_Front_ALL.PNG", attachments);
 
-                byte[] zip = couch.GetAttachmentRequest((string)job["_id"], (string)job["_rev"], "sides.zip");
-                using (var archive = new ZipArchive(new MemoryStream(zip)))
-                using (var reader = new StreamReader(archive.GetEntry("sides").Open()))
-                {
-                    JObject cyan = (JObject)JObject.Parse(reader.ReadToEnd())["Front"]["separations"][0];
-                    // 5 mm slices at 25 dpi: the cyan ink covers the first two fully (the demo mark
-                    // starts at 10 mm).
-                    Assert.Equal(new[] { 100.0, 100 }, cyan["Keys"].Take(2).Select(k => (double)k));
-                    Assert.Equal(10.0, (double)cyan["Slices"][2]["startPoint"]);
-                }
+                JToken cyan = TestSetup.Sides(couch, (string)job["_id"])["Front"]["separations"][0];
+                // 5 mm slices at 25 dpi: the cyan ink covers the first two fully (the demo mark
+                // starts at 10 mm).
+                Assert.Equal(new[] { 100.0, 100 }, cyan["Keys"].Take(2).Select(k => (double)k));
+                Assert.Equal(10.0, (double)cyan["Slices"][2]["startPoint"]);
 
                 JObject log = JObject.Parse(couch.Get_Couch_content((string)job["LogID"]));
                 Assert.Equal("EndServer", (string)log["status"]);

@@ -28,6 +28,18 @@ namespace DraviTix.Tests
         }
 
         /// <summary>
+        /// The sides of a stored job, read from its zip attachment.
+        /// </summary>
+        public static Newtonsoft.Json.Linq.JObject Sides(CouchDB _couch, string _jobId)
+        {
+            string rev = (string)Newtonsoft.Json.Linq.JObject.Parse(_couch.Get_Couch_content(_jobId))["_rev"];
+            byte[] zip = _couch.GetAttachmentRequest(_jobId, rev, "sides.zip");
+            using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(zip)))
+            using (var reader = new StreamReader(archive.GetEntry("sides").Open()))
+                return Newtonsoft.Json.Linq.JObject.Parse(reader.ReadToEnd());
+        }
+
+        /// <summary>
         /// A new folder under the system's temp folder.
         /// </summary>
         public static string NewFolder()
