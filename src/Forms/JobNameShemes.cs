@@ -223,7 +223,7 @@ namespace DraviTix.Forms
                     return;
                 }
             }
-            udtScheme.CopyItem(ActiveConfigIndex, _name);
+            FillScheme(udtScheme.CopyItem(ActiveConfigIndex, _name));
             udtScheme.SaveSchemes();
         }
 

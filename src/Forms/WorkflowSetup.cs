@@ -53,7 +53,7 @@ namespace DraviTix.Forms
             itemlstFileAction.Items.AddRange(Enum.GetNames(typeof(FileActions)));
 
             itemlstInputFormat.Items.Clear();
-            itemlstInputFormat.Items.AddRange(Enum.GetNames(typeof(InputFormat)));
+            itemlstInputFormat.Items.AddRange(Enum.GetNames(typeof(InputFormat)).Select(n => n.Replace('_', ' ')).ToArray());
 
             itemlstRotation.Items.Clear();
             itemlstRotation.Items.AddRange(new string[] { "0", "90", "180", "270" });
@@ -276,7 +276,7 @@ namespace DraviTix.Forms
                     return;
             }
 
-            udtConfig.CopyItem(ActiveConfigIndex, s);
+            FillConfig(udtConfig.CopyItem(ActiveConfigIndex, s));
             udtConfig.SaveConfigs();
         }
 

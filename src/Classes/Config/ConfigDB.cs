@@ -164,6 +164,8 @@ namespace DraviTix.Classes.Config
                 });
             });
             
+            // The folder workers read ConfigBase, so they see the saved list without a restart.
+            ConfigBase.Configs = Configs.configs;
             String json = JsonConvert.SerializeObject(Configs);
             // An empty result from the update is taken to mean the document could not be updated,
             // and a PUT then creates it.
@@ -296,6 +298,8 @@ namespace DraviTix.Classes.Config
         public int AddItem(string name = "")
         {
             Config newCfg = new Config();
+            // Like a loaded configuration, a new one has its first client.
+            newCfg.clients.Add(new Client());
             if (name == "")
             {
                 newCfg.id = String.Format("Config_{0}", Configs.last_index);
@@ -317,17 +321,17 @@ namespace DraviTix.Classes.Config
             if ((index < 0) || (index >= Configs.configs.Count))
                 return -1;
             Config copyCfg = Configs.configs.ElementAt(index);
-            Config newCfg = new Config();
+            Config newCfg = JsonConvert.DeserializeObject<Config>(JsonConvert.SerializeObject(copyCfg));
             if (name == "")
             {
-                copyCfg.id = String.Format("Config_{0}", Configs.last_index);
+                newCfg.id = String.Format("Config_{0}", Configs.last_index);
             }
             else
             {
-                copyCfg.id = name;
+                newCfg.id = name;
             }
             Configs.last_index++;
-            Configs.configs.Add(copyCfg);
+            Configs.configs.Add(newCfg);
             return Configs.configs.Count - 1;
         }
 
