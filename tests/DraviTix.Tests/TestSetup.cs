@@ -57,6 +57,8 @@ namespace DraviTix.Tests
             string ini = Path.Combine(NewFolder(), "DraviTix.ini");
             File.WriteAllText(ini, "[GENERAL]\nLocalIP=127.0.0.1\n");
             ConfigFile.LoadFile(ini);
+            new LogFiles(Path.GetDirectoryName(ini));
+            ConfigBase.LogActive = false;
             var request = System.Net.WebRequest.Create($"http://127.0.0.1:5984/{NameDB}");
             request.Method = "DELETE";
             request.Proxy = null;

@@ -8,6 +8,12 @@ namespace DraviTix.Classes.LicGS
 {
     class CreatePDF
     {
+        static CreatePDF()
+        {
+            // Fonts the system does not have (none are found on Linux) fall back to PDFsharp's own.
+            PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+        }
+
         public CreatePDF(string _path, Models.LicenseGS _lic)
         {
             // Writes the registration PDF to _path as soon as the object is constructed.
@@ -34,10 +40,12 @@ namespace DraviTix.Classes.LicGS
             gfx.DrawString("Northwind Print Systems Ltd", fontF, XBrushes.Black, new XRect(0, y, page.Width, 20), XStringFormats.Center);
             MemoryStream memoryStream = new MemoryStream();
             Properties.Resources.logoIZPlot_60.Save(memoryStream, ImageFormat.Png);
+            memoryStream.Position = 0;
             XImage image1 = XImage.FromStream(memoryStream);
 
             MemoryStream memoryStream2 = new MemoryStream();
             Properties.Resources.logoGS_60.Save(memoryStream2, ImageFormat.Png);
+            memoryStream2.Position = 0;
             XImage image2 = XImage.FromStream(memoryStream2);
 
             // Logos and title share one row; each row below moves down a fixed 20 pt, so very long
