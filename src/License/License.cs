@@ -181,6 +181,8 @@ namespace License
 					}
 					else
 					{
+						// A record that is not taken gives no licence and no dongle.
+						l_valid = 0; l_dongle = 0; l_until = DateTime.MinValue; l_creationDng = DateTime.MinValue;
 						retAnswer[0] = l_dongle.ToString();
 						retAnswer[1] = "";
 						retAnswer[2] = "Dongle missing or license error";

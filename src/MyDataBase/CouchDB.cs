@@ -116,17 +116,15 @@ namespace MyDataBase
 
         /// <summary>
         /// Creates the document, or writes it over the revision given; returns the new revision or "".
+        /// The id of the address wins over an "_id" in the JSON, as with CouchDB.
         /// </summary>
         public string PUT_Couch(string _json, string _id, string _rev = "")
         {
-            string body = _json;
+            JObject doc = JObject.Parse(_json);
+            doc["_id"] = _id;
             if (_rev != "")
-            {
-                JObject doc = JObject.Parse(_json);
                 doc["_rev"] = _rev;
-                body = doc.ToString(Newtonsoft.Json.Formatting.None);
-            }
-            return NewRev(SendText("PUT", DocPath(_id), body, out string answer), answer);
+            return NewRev(SendText("PUT", DocPath(_id), doc.ToString(Newtonsoft.Json.Formatting.None), out string answer), answer);
         }
 
         /// <summary>
