@@ -1,4 +1,6 @@
 using System.Diagnostics;
+using System.IO;
+using System.Reflection;
 using System.Linq;
 
 namespace DraviTix.Classes
@@ -16,9 +18,27 @@ namespace DraviTix.Classes
         {
             ExceedLimit = false;
             var processes = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName);
-            if (processes.Count() > processesNumberAccepted)
+            int count = processes.Count();
+            // Mono names other instances after its runtime ("mono-sgen"); on Linux their command
+            // line names this program.
+            if (File.Exists("/proc/self/cmdline"))
+                count += Process.GetProcesses().Count(p => p.ProcessName.StartsWith("mono") && RunsThisProgram(p.Id));
+            if (count > processesNumberAccepted)
             {
                 ExceedLimit = true;
+            }
+        }
+
+        private static bool RunsThisProgram(int _pid)
+        {
+            try
+            {
+                string program = Path.GetFileName(Assembly.GetEntryAssembly().Location);
+                return File.ReadAllText($"/proc/{_pid}/cmdline").Split('\0').Any(arg => Path.GetFileName(arg) == program);
+            }
+            catch
+            {
+                return false;
             }
         }
     }
