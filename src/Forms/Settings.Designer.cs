@@ -115,7 +115,7 @@ namespace DraviTix.Forms
             // 
             // gridColors
             // 
-            this.colType.HeaderText = "Name";
+            this.colType.HeaderText = "Rule";
             this.colType.Name = "colType";
             this.colType.Width = 150;
             this.colText.HeaderText = "Text";
