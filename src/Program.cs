@@ -34,18 +34,7 @@ namespace DraviTix
             new LogFiles(logPath);
             ConfigFile.LoadFile(Path.Combine(dataPath, Application.ProductName + ".ini"));
 
-            ConfigDB configDB = new ConfigDB();
-            ConfigBase.Configs = configDB.ToList();
-            ConfigBase.TransparentColors = configDB.getTransparentColors();
-            ConfigBase.PathTemp = configDB.PathTemps;
-            ConfigBase.MaxLogJobs = configDB.MaximLogJobs;
-            ConfigBase.LogActive = configDB.ActiveLogs;
-            JobNameSchemeDB schemeDB = new JobNameSchemeDB();
-            ConfigBase.Schemes = schemeDB.ToList();
-            ConfigBase.colorMap = schemeDB.ColorMap;
-            // Stores the documents as loaded, so settings pages can update them field by field.
-            configDB.SaveConfigs();
-            schemeDB.SaveSchemes();
+            ConfigDB configDB = LoadSettings();
             LogFiles.CreatNewLogFile();
 
             License.License.GetStatus(false);
@@ -63,6 +52,27 @@ namespace DraviTix
             Application.Run(new AllConfigurations());
             // The folder workers and the discovery run on foreground threads.
             Environment.Exit(0);
+        }
+
+        /// <summary>
+        /// Reads the configurations, the name schemes and the system settings from the database
+        /// into ConfigBase, and stores the documents as loaded so that the settings pages can
+        /// update them field by field.
+        /// </summary>
+        internal static ConfigDB LoadSettings()
+        {
+            ConfigDB configDB = new ConfigDB();
+            ConfigBase.Configs = configDB.ToList();
+            ConfigBase.TransparentColors = configDB.getTransparentColors();
+            ConfigBase.PathTemp = configDB.PathTemps;
+            ConfigBase.MaxLogJobs = configDB.MaximLogJobs;
+            ConfigBase.LogActive = configDB.ActiveLogs;
+            JobNameSchemeDB schemeDB = new JobNameSchemeDB();
+            ConfigBase.Schemes = schemeDB.ToList();
+            ConfigBase.colorMap = schemeDB.ColorMap;
+            configDB.SaveConfigs();
+            schemeDB.SaveSchemes();
+            return configDB;
         }
 
         /// <summary>

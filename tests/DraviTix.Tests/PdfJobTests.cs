@@ -39,18 +39,11 @@ namespace DraviTix.Tests
             return cfg;
         }
 
-        private static LogsDocDB ListenToMessages()
-        {
-            var logs = new LogsDocDB();
-            AppMessages.SetCallBack(() => logs.NewLogs(AppMessages.Message));
-            return logs;
-        }
-
         [Fact]
         public void APdfIsStoredAsAJobArchivedAndPreviewedOnItsLog()
         {
             TestSetup.ResetDatabase();
-            ListenToMessages();
+            TestSetup.ListenToMessages();
             string folder = TestSetup.NewFolder();
             string pdf = MakePdf(folder, "Leaflet_4_Back.pdf");
             Models.Config cfg = NewConfig("PDF");
@@ -78,7 +71,7 @@ namespace DraviTix.Tests
         public void CoverageOfAPdfGivesOneSeparationPerPlateWithInkWhereItIs()
         {
             TestSetup.ResetDatabase();
-            ListenToMessages();
+            TestSetup.ListenToMessages();
             string pdf = MakePdf(TestSetup.NewFolder(), "Card_1_Front.pdf");
             Models.Config cfg = NewConfig("PDF");
             cfg.calculate_coverage = true;
@@ -102,7 +95,7 @@ namespace DraviTix.Tests
         public void APdfForPreviewIsStoredWithItsCopy()
         {
             TestSetup.ResetDatabase();
-            ListenToMessages();
+            TestSetup.ListenToMessages();
             string folder = TestSetup.NewFolder();
             string pdf = MakePdf(folder, "Menu_2_Front.pdf");
             Models.Config cfg = NewConfig("PDF for preview");
@@ -124,7 +117,7 @@ namespace DraviTix.Tests
         public void CoveragePdfsAreRefusedWithoutRegistration()
         {
             TestSetup.ResetDatabase();
-            ListenToMessages();
+            TestSetup.ListenToMessages();
             string folder = TestSetup.NewFolder();
             string pdf = MakePdf(TestSetup.NewFolder(), "Poster.pdf");
             Models.Config cfg = NewConfig("PDF");

@@ -25,18 +25,11 @@ namespace DraviTix.Tests
 
         private static JobNameScheme Scheme => new JobNameScheme { id = "scheme", name_format = "%JOBNAME%_%SHEETNUMBER%_%SIDE%", front_def = "Front", back_def = "Back" };
 
-        private static LogsDocDB ListenToMessages()
-        {
-            var logs = new LogsDocDB();
-            AppMessages.SetCallBack(() => logs.NewLogs(AppMessages.Message));
-            return logs;
-        }
-
         [Fact]
         public void APpfBecomesAJobDocumentWithImagesAndALog()
         {
             TestSetup.ResetDatabase();
-            LogsDocDB logs = ListenToMessages();
+            TestSetup.ListenToMessages();
             string path = PpfMaker.Write(TestSetup.NewFolder(), "Brochure_2_Back.ppf", false, ("Cyan", 0, 0, 20, 30), ("Black", 20, 0, 40, 15));
 
             using (new RunPPFFile(path, NewConfig(-1), Scheme)) { }
@@ -124,7 +117,7 @@ namespace DraviTix.Tests
         public void OnlyClientsWhosePlateWidthFitsGetTheJob()
         {
             TestSetup.ResetDatabase();
-            ListenToMessages();
+            TestSetup.ListenToMessages();
             string path = PpfMaker.Write(TestSetup.NewFolder(), "Flyer_1_Front.ppf", false, ("Black", 0, 0, 10, 10));
 
             // The plate is 40 mm wide: a 42 mm press and one without a width get it, a 300 mm one not.

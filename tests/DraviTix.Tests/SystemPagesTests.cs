@@ -26,8 +26,7 @@ namespace DraviTix.Tests
             var schemeDB = new JobNameSchemeDB();
             schemeDB.AddItem("Sheets");
             schemeDB.SaveSchemes();
-            var logs = new LogsDocDB();
-            AppMessages.SetCallBack(() => logs.NewLogs(AppMessages.Message));
+            TestSetup.ListenToMessages();
             Models.Config cfg = configDB.ToList()[0];
             using (new RunPPFFile(PpfMaker.Write(TestSetup.NewFolder(), "Job.ppf", false, ("Black", 0, 0, 10, 10)), cfg, schemeDB.ElementAt(0))) { }
             string zip = Path.Combine(TestSetup.NewFolder(), "backup.zip");

@@ -28,6 +28,15 @@ namespace DraviTix.Tests
         }
 
         /// <summary>
+        /// Every message posted reaches the log documents, as the start joins them.
+        /// </summary>
+        public static void ListenToMessages()
+        {
+            var logs = new Models.LogsDocDB();
+            AppMessages.SetCallBack(() => logs.NewLogs(AppMessages.Message));
+        }
+
+        /// <summary>
         /// The sides of a stored job, read from its zip attachment.
         /// </summary>
         public static Newtonsoft.Json.Linq.JObject Sides(CouchDB _couch, string _jobId)

@@ -20,8 +20,7 @@ namespace DraviTix.Tests
         public void FourPlatesBecomeOneJobWithTheirProcessInks()
         {
             TestSetup.ResetDatabase();
-            var logs = new LogsDocDB();
-            AppMessages.SetCallBack(() => logs.NewLogs(AppMessages.Message));
+            TestSetup.ListenToMessages();
             var scheme = new JobNameScheme { id = "scheme", name_format = "%JOBNAME%_%SHEETNUMBER%_%SIDE%", front_def = "Front", back_def = "Back" };
             var cfg = new Models.Config { id = "tif", input_format = "Separated TIFF", resolution = "25", id_format_name = "scheme" };
             cfg.clients.Add(new Client());
