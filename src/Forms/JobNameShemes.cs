@@ -207,6 +207,7 @@ namespace DraviTix.Forms
         {
             udtScheme.RemoveItem(ActiveConfigIndex);
             FillScheme(0);
+            udtScheme.SaveSchemes();
         }
 
         private void pctCopy_Click(object sender, EventArgs e)

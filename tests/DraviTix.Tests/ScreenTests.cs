@@ -77,7 +77,7 @@ namespace DraviTix.Tests
         }
 
         [Fact]
-        public void TheNameSchemePageCreatesAndSavesASchemeFromASample()
+        public void TheNameSchemePageCreatesSavesCopiesAndDeletesSchemes()
         {
             TestSetup.ResetDatabase();
             using (var page = new JobNameShemes())
@@ -89,7 +89,18 @@ namespace DraviTix.Tests
                 Field<ListBox>(page, "lstFormatSamples").SelectedIndex = 1;
                 Click(page, "btnIgnore_Click");
                 Click(page, "pctSave_Click");
+                // The copy is deleted, then Default is selected and refuses deletion.
+                AnswerInputBox("Sheets_copy");
+                Click(page, "pctCopy_Click");
+                Click(page, "pctDelete_Click");
+                Click(page, "pctDelete_Click");
             }
+            using (var page = new JobNameShemes())
+            {
+                page.Show();
+                Assert.Equal(new[] { "Default", "Sheets" }, Field<Panel>(page, "panelMenuButtons").Controls.OfType<Button>().Select(b => b.Text));
+            }
+            Assert.Equal(new[] { "Default", "Sheets" }, StoredDocument("schemes")["schemes"].Select(s => (string)s["id"]));
 
             JToken scheme = StoredDocument("schemes")["schemes"].Single(s => (string)s["id"] == "Sheets");
             Assert.Equal(new[] { "%JOBNAME%_%SHEETNUMBER%%SIDE%_%IGNORE%", "A", "B" },
