@@ -340,7 +340,8 @@ namespace DraviTix
                 bImage,
                 (int)separation.ImageWidth + (separation.ImageByteAlign - 1),
                 (int)separation.ImageHeight,
-                separation.IsRLD);
+                separation.IsRLD,
+                separation.ImageComponents);
 
             separation.PreviewImageOrg = new MagickImage(separation.PreviewImage);
             separation.PreviewImage.Density = new ImageMagick.Density(iConfigResolution);
@@ -375,7 +376,7 @@ namespace DraviTix
             {
                 throw new ArgumentOutOfRangeException("width", "Invalid preview image dimensions");
             }
-            long requiredLength = (long)width * (height - 1) + (long)width * channels;
+            long requiredLength = (long)width * channels * height;
             if (requiredLength > int.MaxValue)
             {
                 throw new ArgumentOutOfRangeException("width", "Preview image is too large");
@@ -405,7 +406,7 @@ namespace DraviTix
             }
             imagePtr = tmpArr.GetIntPtr();
 
-            Mat matPic = new Mat(height, width, DepthType.Cv8U, channels, imagePtr, width);
+            Mat matPic = new Mat(height, width, DepthType.Cv8U, channels, imagePtr, width * channels);
 
             try
             {
@@ -424,10 +425,16 @@ namespace DraviTix
                 return tmpP;
             }
 
-            MagickImage newData = ConvertMatToMagickImage(matPic);
-            matPic.Dispose();
-
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(imagePtr);
+            MagickImage newData;
+            try
+            {
+                newData = ConvertMatToMagickImage(matPic);
+            }
+            finally
+            {
+                matPic.Dispose();
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(imagePtr);
+            }
 
             return newData;
         }

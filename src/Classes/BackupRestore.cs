@@ -136,9 +136,10 @@ namespace DraviTix.Classes
                     using (StreamReader reader = new StreamReader(zp.GetEntry(ZipEntry_jobs).Open()))
                     {
                         sJson = reader.ReadToEnd();
-                        // The text returned by ImportJobs is dropped, so failed jobs do not change
-                        // the result of the restore.
-                        ImportJobs(sJson, "127.0.0.1", "5984");
+                        // ImportJobs names the jobs it could not store; any of them fails the
+                        // restore.
+                        if (ImportJobs(sJson, "127.0.0.1", "5984") != "")
+                            return false;
                     }
                 }
             }
@@ -405,10 +406,10 @@ namespace DraviTix.Classes
                 }
                 catch (Exception ex)
                 {
-                    // Any failure while reading the database ends the export early. The jobs
-                    // already collected are still serialized, so the archive may hold only part of
-                    // the jobs with no sign of it.
+                    // Any failure while reading the database ends the export and is passed on,
+                    // so CreateZip reports the backup as failed.
                     string sEx = ex.Message;
+                    throw;
                 }
             }
 

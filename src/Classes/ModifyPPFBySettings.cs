@@ -10,7 +10,8 @@ namespace DraviTix.Classes
 {
     /// <summary>
     /// Runs the whole preparation pipeline in the constructor; callers check memoryException
-    /// afterwards, since every failure is logged and swallowed here rather than rethrown.
+    /// afterwards, since every failure is logged and swallowed here rather than rethrown. Any
+    /// other failure leaves ppf null.
     /// </summary>
     class ModifyPPFBySettings : IDisposable
     {
@@ -99,6 +100,8 @@ namespace DraviTix.Classes
             catch (Exception e)
             {
                 LogFiles.SaveLogFile("ModifyBySetting: " + e.Source + "::" + e.Message, 1);
+                // A partly prepared job is no result.
+                ppf = null;
             }
         }
         void FillRGB4Colors()
@@ -178,7 +181,8 @@ namespace DraviTix.Classes
             double dummy = 0.0;
 
             // Only angles strictly between 0 and 360 rotate; the stored width and height are
-            // swapped for every such angle, including 180, where the picture keeps its shape.
+            // swapped only for a quarter turn, as at 180 the picture keeps its shape.
+            bool swapSize = config.rotation % 180 == 90;
             if (((config.rotation > 0) && (config.rotation < 360)))
             {
                 for (int i = 0; i < ppf.Front.separations.Count; i = i + 1)
@@ -187,6 +191,8 @@ namespace DraviTix.Classes
                     ppf.Front.separations[i].PreviewImageOrg.Rotate(config.rotation);
 
 
+                    if (!swapSize)
+                        continue;
                     dummy = ppf.Front.separations[i].ImageWidth;
                     ppf.Front.separations[i].ImageWidth = ppf.Front.separations[i].ImageHeight;
                     ppf.Front.separations[i].ImageHeight = dummy;
@@ -196,6 +202,8 @@ namespace DraviTix.Classes
                     ppf.Back.separations[i].PreviewImage.Rotate(config.rotation);
                     ppf.Back.separations[i].PreviewImageOrg.Rotate(config.rotation);
 
+                    if (!swapSize)
+                        continue;
                     dummy = ppf.Back.separations[i].ImageWidth;
                     ppf.Back.separations[i].ImageWidth = ppf.Back.separations[i].ImageHeight;
                     ppf.Back.separations[i].ImageHeight = dummy;

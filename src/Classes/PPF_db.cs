@@ -58,6 +58,7 @@ namespace DraviTix.Classes
             return new PPF
             {
                 _id = _id,
+                LogID = LogID,
                 FileName = FileName,
                 InputType = InputType,
                 TransferPlateCurveData = TransferPlateCurveData,

@@ -98,9 +98,9 @@ namespace DraviTix
                     case Types.Text:
                         return this.txtValue.ReadOnly;
                     case Types.List:
-                        return this.cmbValue.Enabled;
+                        return !this.cmbValue.Enabled;
                     case Types.Check:
-                        return this.pctValue.Enabled;
+                        return !this.pctValue.Enabled;
                     default:
                         return this.txtValue.ReadOnly;
                 }
@@ -113,10 +113,10 @@ namespace DraviTix
                         this.txtValue.ReadOnly = value;
                         break;
                     case Types.List:
-                        this.cmbValue.Enabled = value;
+                        this.cmbValue.Enabled = !value;
                         break;
                     case Types.Check:
-                        this.pctValue.Enabled = value;
+                        this.pctValue.Enabled = !value;
                         break;
                 }
             }
@@ -377,7 +377,8 @@ namespace DraviTix
                     stringFormat.LineAlignment = StringAlignment.Center;
                     stringFormat.Alignment = StringAlignment.Far;
  
-                    Brush brushForeground = new SolidBrush(comboBox.ForeColor);
+                    Brush brushItem = new SolidBrush(comboBox.ForeColor);
+                    Brush brushForeground = brushItem;
  
                     // if ComboBoxItem is selected
                     if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
@@ -388,6 +389,8 @@ namespace DraviTix
                     // Items are drawn right-aligned and vertically centred. Index -1 (no item to
                     // draw) gets only the background.
                     e.Graphics.DrawString(comboBox.Items[e.Index].ToString(), comboBox.Font, brushForeground, e.Bounds, stringFormat);
+                    brushItem.Dispose();
+                    stringFormat.Dispose();
                 }
             }
         }

@@ -40,8 +40,10 @@ namespace DraviTix.Forms
 
         void FillScheme(int _item)
         {
-            // Old buttons are cleared so the tags match the current order.
-            panelMenuButtons.Controls.Clear();
+            // Old buttons are disposed, which also clears them, so the tags match the current
+            // order.
+            while (panelMenuButtons.Controls.Count > 0)
+                panelMenuButtons.Controls[0].Dispose();
             for (int i = 0; i < udtScheme.Count(); i++)
             {
                 Button btnMenuButton = DrawMenuButton(i, udtScheme.ElementAt(i).id);
@@ -345,6 +347,7 @@ namespace DraviTix.Forms
             {
                 ((TextBox)sender).Text = Path.GetDirectoryName(_ofd.FileName);
             }
+            _ofd.Dispose();
         }
 
         private void lstFormatSamples_SelectedIndexChanged(object sender, EventArgs e)

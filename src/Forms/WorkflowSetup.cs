@@ -77,7 +77,9 @@ namespace DraviTix.Forms
         /// </summary>
         private void FillConfig(int _item)
         {
-            panelMenuButtons.Controls.Clear();
+            // The old buttons and labels are disposed, which also takes them out of the panel.
+            while (panelMenuButtons.Controls.Count > 0)
+                panelMenuButtons.Controls[0].Dispose();
 
             int i = 0;
             foreach (Config cfg in udtConfig)
@@ -283,8 +285,9 @@ namespace DraviTix.Forms
         private void pctDelete_Click(object sender, EventArgs e)
         {
             // The list is rebuilt from index 0, so the first remaining configuration becomes
-            // active.
+            // active; with none left, none is.
             udtConfig.RemoveItem(ActiveConfigIndex);
+            ActiveConfigIndex = -1;
             FillConfig(0);
             udtConfig.SaveConfigs();
         }
@@ -327,6 +330,7 @@ namespace DraviTix.Forms
             // Call the ShowDialog method to show the dialog box.
             if (dlg.ShowDialog() == DialogResult.OK)
                 ((ItemControl)sender).ItemValue = System.IO.Path.GetDirectoryName(dlg.FileName);
+            dlg.Dispose();
         }
 
         private void itemlstFileAction_ItemCheckChanged()

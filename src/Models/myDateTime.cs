@@ -128,11 +128,12 @@ namespace DraviTix.Models
 
         /// <summary>
         /// Builds the write form so that the private config and scheme objects and the attachments
-        /// are left out of the posted JSON.
+        /// are left out of the posted JSON. The names are the entry's own, so an entry read from
+        /// the database or imported, with no config or scheme object, keeps them.
         /// </summary>
         public LogsDocWrite GetBase()
         {
-            return new LogsDocWrite(this.type, this._id, this.job_name, this.date_time, this.info, this.status, this.errors, this.cfg, this.sch, this.rgb_colors, this.client_name, this.client_ip);
+            return new LogsDocWrite(this.type, this._id, this.job_name, this.date_time, this.info, this.status, this.errors, this.cfg, this.sch, this.rgb_colors, this.client_name, this.client_ip) { config_name = this.config_name, scheme_name = this.scheme_name };
         }
     }
 
@@ -201,7 +202,7 @@ namespace DraviTix.Models
              }
             catch (Exception ex)
             {
-                ex.Message.ToString();
+                Classes.LogFiles.SaveLogFile("read logs: " + ex.Message, 1);
             }
         }
 
@@ -297,8 +298,8 @@ namespace DraviTix.Models
         }
 
         /// <summary>
-        /// Merges an exported list into the history and writes every imported entry, including
-        /// existing ones that were not overwritten. Returns -1 if the JSON cannot be read.
+        /// Merges an exported list into the history and writes the new and the overwritten
+        /// entries; returns how many were written, or -1 if the JSON cannot be read.
         /// </summary>
         public int InportLogs(string _json, bool _overwriteExisting)
         {
@@ -316,7 +317,12 @@ namespace DraviTix.Models
                     }
                     else
                         this.Logs.Add(job);
-                    this.WriteDoc(job);
+                    // An existing entry that is not overwritten stays as stored.
+                    if (i < 0 || _overwriteExisting)
+                    {
+                        this.WriteDoc(job);
+                        OK_cnt++;
+                    }
                 }
             }
             catch (Exception ex)

@@ -160,9 +160,8 @@ namespace DraviTix.Models
             this.ImageMatrix = null;
             this.Keys?.Clear();
             this.Keys = null;
-            // Slices is used before the null-conditional calls, so disposing twice throws because
-            // Slices is already null.
-            this.Slices.ForEach(s => s.Dispose());
+            // Disposing twice is a no-op: Slices is null by then.
+            this.Slices?.ForEach(s => s.Dispose());
             this.Slices?.Clear();
             this.Slices = null;
         }
@@ -267,7 +266,7 @@ namespace DraviTix.Models
             this.ImageMatrix = null;
             this.Keys?.Clear();
             this.Keys = null;
-            this.Slices.ForEach(s => s.Dispose());
+            this.Slices?.ForEach(s => s.Dispose());
             this.Slices?.Clear();
             this.Slices = null;
         }

@@ -25,6 +25,11 @@ namespace DraviTix.Tests
             db.RemoveItem(0);
             db.RemoveItem("Copy");
             Assert.Equal(new[] { "Named", "Config_2" }, db.ToList().Select(c => c.id));
+
+            // The saved list is the one the workers read; a disposed ConfigDB leaves it to them.
+            db.SaveConfigs();
+            db.Dispose();
+            Assert.Equal(new[] { "Named", "Config_2" }, ConfigBase.Configs.Select(c => c.id));
         }
 
         [Fact]

@@ -111,6 +111,53 @@ namespace DraviTix.Tests
                 Assert.Equal(new[] { "Menu", "2", "Front", "127.0.0.1" }, new[] { "JobName", "SheetNumber", "Side", "ClientIP" }.Select(f => (string)doc[f]));
                 Assert.True(File.Exists((string)doc["FilePath"]));
             }
+
+            // A name the database refuses as a document id is no success.
+            using (var run = new RunPDFPreviewFile(MakePdf(folder, "_Draft_2_Front.pdf"), cfg, scheme))
+                Assert.False(run.success);
+        }
+
+        [Fact]
+        public void APdfForPreviewStillBeingCopiedInWaitsForTheRest()
+        {
+            TestSetup.ResetDatabase();
+            TestSetup.ListenToMessages();
+            string folder = TestSetup.NewFolder();
+            byte[] pdf = File.ReadAllBytes(MakePdf(TestSetup.NewFolder(), "Menu_3_Front.pdf"));
+            Models.Config cfg = NewConfig("PDF for preview");
+            cfg.input_folder = folder;
+            cfg.file_move_path = Path.Combine(folder, "copies");
+            ConfigBase.Configs.Add(cfg);
+            ConfigBase.Schemes.Add(scheme);
+
+            var worker = new RunFiles4Config(cfg.id);
+            worker.StartSearchingFiles(0);
+            try
+            {
+                string input = Path.Combine(folder, "Menu_3_Front.pdf");
+                using (var copying = new FileStream(input, FileMode.Create, FileAccess.Write, FileShare.Read))
+                {
+                    copying.Write(pdf, 0, pdf.Length / 2);
+                    copying.Flush();
+                    Thread.Sleep(2500);
+                    Assert.True(File.Exists(input));
+                    copying.Write(pdf, pdf.Length / 2, pdf.Length - pdf.Length / 2);
+                }
+                using (var couch = new CouchDB("127.0.0.1", "5984", TestSetup.NameDB))
+                {
+                    string doc = "";
+                    for (int i = 0; i < 50 && doc == ""; i++)
+                    {
+                        Thread.Sleep(200);
+                        doc = couch.Get_Couch_content("Menu_3_Front_di_di_pdf");
+                    }
+                    Assert.Equal(pdf, File.ReadAllBytes((string)JObject.Parse(doc)["FilePath"]));
+                }
+            }
+            finally
+            {
+                worker.Stop();
+            }
         }
 
         [Fact]

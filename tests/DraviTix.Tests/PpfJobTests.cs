@@ -97,6 +97,25 @@ namespace DraviTix.Tests
         }
 
         [Fact]
+        public void AHalfTurnKeepsThePlateSize()
+        {
+            TestSetup.ResetDatabase();
+            string path = PpfMaker.Write(TestSetup.NewFolder(), "Job.ppf", false, ("Black", 2, 2, 8, 6));
+            Models.Config cfg = NewConfig(-1);
+            cfg.rotation = 180;
+            using (var convert = new Convert2PPF(25))
+            {
+                convert.Load(path);
+                using (var modify = new ModifyPPFBySettings(convert.ppf, cfg, Scheme, true))
+                {
+                    Separation black = modify.ppf.Front.separations[0];
+                    Assert.Equal(new[] { 40.0, 30 }, new[] { black.ImageWidth, black.ImageHeight });
+                    Assert.Equal(new uint[] { 40, 30 }, new[] { modify.ppf.Front.PreviewFullImage.Width, modify.ppf.Front.PreviewFullImage.Height });
+                }
+            }
+        }
+
+        [Fact]
         public void ATransparentInkIsKeptOutOfTheSpotLayers()
         {
             TestSetup.ResetDatabase();

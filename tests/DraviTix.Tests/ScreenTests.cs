@@ -74,6 +74,26 @@ namespace DraviTix.Tests
                 new object[] { (string)cfg["id"], (bool)cfg["enabled"], (string)cfg["input_format"], (int)cfg["rotation"], (string)cfg["input_folder"],
                     (string)cfg["resolution"], (string)cfg["id_format_name"], (string)cfg["clients"][0]["ip"] });
             Assert.Equal("Separated TIFF", ConfigBase.GetConfig("Plates").input_format);
+
+            using (var page = new WorkflowSetup())
+            {
+                page.Show();
+                // A copy is listed, selected and edited apart from its original.
+                AnswerInputBox("Plates_copy");
+                Click(page, "pctCopy_Click");
+                Assert.Equal(new[] { "Plates", "Plates_copy" }, Field<Panel>(page, "panelMenuButtons").Controls.OfType<Button>().Select(b => b.Text));
+                Click(page, "pctEdit_Click");
+                Field<ItemControl>(page, "itemlstRotation").ItemValue = "180";
+                Click(page, "pctSave_Click");
+                Assert.Equal(new[] { 90, 180 }, StoredDocument("configs")["configs"].Select(c => (int)c["rotation"]));
+
+                // With the last one deleted, a save stores no configuration.
+                Click(page, "pctDelete_Click");
+                Click(page, "pctDelete_Click");
+                Click(page, "pctEdit_Click");
+                Click(page, "pctSave_Click");
+            }
+            Assert.Empty(StoredDocument("configs")["configs"]);
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using MyDataBase;
 using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -49,9 +50,48 @@ namespace DraviTix.Tests
                 Assert.Contains("Sheets", JObject.Parse(couch.Get_Couch_content("schemes"))["schemes"].Select(s => (string)s["id"]));
                 JObject job = JObject.Parse(couch.Get_Couch_content("Job_di_di_Plates"));
                 Assert.Equal(image, couch.GetAttachmentRequest("Job_di_di_Plates", (string)job["_rev"], "1_Front_Black.png"));
+                Assert.Equal(logId, (string)job["LogID"]);
                 JObject log = JObject.Parse(couch.Get_Couch_content(logId));
                 Assert.Equal("EndServer", (string)log["status"]);
                 Assert.NotNull(log["_attachments"]["front.png"]);
+            }
+        }
+
+        [Fact]
+        public void ABackupOrRestoreThatMissesAJobReportsFailure()
+        {
+            TestSetup.ResetDatabase();
+            string folder = TestSetup.NewFolder();
+            // A job whose log document was removed.
+            using (var couch = new CouchDB("127.0.0.1", "5984", TestSetup.NameDB))
+                couch.PUT_Couch("{ \"InputType\": \"PPF\", \"LogID\": \"Log_removed\" }", "Job_di_di_Plates");
+            Assert.False(new Classes.BackupRestore().CreateZip(null, Path.Combine(folder, "backup.zip"), false, false, true));
+
+            // An archive whose log record lost its images list.
+            string zip = Path.Combine(folder, "damaged.zip");
+            using (var archive = new ZipArchive(File.Create(zip), ZipArchiveMode.Create))
+            using (var writer = new StreamWriter(archive.CreateEntry("jobs").Open()))
+                writer.Write("[ { \"jobData\": \"{ \\\"_id\\\": \\\"Log_1\\\", \\\"type\\\": \\\"ppfLog\\\" }\" } ]");
+            Assert.False(new Classes.BackupRestore().RestoreZip(null, zip, false, false, true));
+        }
+
+        [Fact]
+        public void ImportedLogsKeepTheirNamesAndLeaveStoredOnesAsTheyAre()
+        {
+            TestSetup.ResetDatabase();
+            new LogsDocDB().NewLogs(new myMessage { id = "Log_2026-01-01T10:00:00.000_Job", job_name = "Job", config = new Models.Config { id = "Plates" },
+                scheme = new JobNameScheme { id = "Sheets" }, actionType = myMessage.ActionType.EndServer });
+            string exported = new LogsDocDB().Serialized();
+            TestSetup.ResetDatabase();
+
+            var logs = new LogsDocDB();
+            logs.InportLogs(exported, false);
+            logs.InportLogs(exported.Replace("EndServer", "EndError"), false);
+
+            using (var couch = new CouchDB("127.0.0.1", "5984", TestSetup.NameDB))
+            {
+                JObject log = JObject.Parse(couch.Get_Couch_content("Log_2026-01-01T10:00:00.000_Job"));
+                Assert.Equal(new[] { "Plates", "Sheets", "EndServer" }, new[] { (string)log["config_name"], (string)log["scheme_name"], (string)log["status"] });
             }
         }
 

@@ -140,7 +140,9 @@ namespace DraviTix.Classes.Config
             {
                 if (Configs.configs != null)
                 {
-                    Configs.configs.Clear();
+                    // The list is shared with ConfigBase and callers of ToList, so it is let go,
+                    // not emptied.
+                    Configs.configs = null;
                 }
             }
         }

@@ -63,7 +63,8 @@ namespace DraviTix.Classes.Main
                         if (configDB[i].enabled)
                         {
                             // rfc.Count is the slot the new worker is about to take. It is handed
-                            // to the worker so its end event can name that slot.
+                            // to the worker, but entries before it may be removed later, so the end
+                            // event finds the worker's slot by the worker itself.
                             rfc.Add(StartThread(configDB[i].id, rfc.Count));
                             prevConfigDB.Add(configDB[i]);
                         }
@@ -87,10 +88,14 @@ namespace DraviTix.Classes.Main
             return rfc;
         }
         /// <summary>
-        /// The index is the one the worker was given when it started.
+        /// The index the worker was given when it started may be stale, so its slot is looked up;
+        /// a worker already removed has none.
         /// </summary>
         void RunFile4Config_ends(object sender, int index)
         {
+            index = rfc.IndexOf((RunFiles4Config)sender);
+            if (index < 0)
+                return;
             prevConfigDB.RemoveAt(index);
             rfc[index].Stop();
             rfc.RemoveAt(index);

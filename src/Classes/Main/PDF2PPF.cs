@@ -102,11 +102,10 @@ namespace DraviTix.Classes.Main
                         myPPF.AdmPlateWidth = picSep.Width;
                         myPPF.AdmPlateHeight = picSep.Height;
                     }
-                    // The temp TIFF is removed only after the image is loaded. If loading throws,
-                    // the empty catch skips the delete and the file stays in the temp folder.
+                    // The temp TIFF is removed once the image is loaded, or when loading throws.
                     Tools.FileDelete(sepFiles[i].path);
                 }
-                catch { }
+                catch { Tools.FileDelete(sepFiles[i].path); }
             }
         }
 

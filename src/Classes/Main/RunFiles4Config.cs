@@ -98,7 +98,7 @@ namespace DraviTix.Classes.Main
                     }
 
                 }
-                catch (Exception ex) { var t = ex.Message; }
+                catch (Exception ex) { LogFiles.SaveLogFile("run files " + ConfigName + ": " + ex.Message, 1); }
                 Thread.Sleep(1000);
             }
         }
@@ -115,14 +115,13 @@ namespace DraviTix.Classes.Main
         public byte[] Resize(byte[] data, int width)
         {
             using (System.IO.MemoryStream input = new System.IO.MemoryStream(data))
+            using (Image image = Image.FromStream(input))
             {
-                Image image = Image.FromStream(input);
                 // Integer division keeps the aspect ratio. Example: a 2000x1000 image resized to
                 // width 500 gives height 250.
                 var myHeight = (width * image.Height) / image.Width;
 
-                var newImage = image.GetThumbnailImage(width, myHeight, null, IntPtr.Zero);
-
+                using (var newImage = image.GetThumbnailImage(width, myHeight, null, IntPtr.Zero))
                 using (var output = new System.IO.MemoryStream())
                 {
                     newImage.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -178,10 +177,9 @@ namespace DraviTix.Classes.Main
                             // Every accepted file pushes the timeout back, so a job starts only
                             // after input_timeout seconds with no new matching file.
                             lastTifFileInCurrentJob = DateTime.Now;
+                            // Only a file moved to temp is copied to the log.
+                            if (ConfigBase.LogActive) { LogFiles.CopyFile(tmpFile); }
                         }
-                        // The log copy also runs for files that were not moved because they belong
-                        // to another job.
-                        if (ConfigBase.LogActive) { LogFiles.CopyFile(tmpFile); }
                     }
                 }
             }
@@ -269,7 +267,9 @@ namespace DraviTix.Classes.Main
             //sprwdzanie czy sa dostepne pliki w folderze wejsciowym
             foreach (string file in Directory.GetFiles(input_folder, "*.pdf"))
             {
-                StartPDF4PreviewFile(file, cfg, sch);
+                // A file still being copied in is left for a later pass.
+                if (Tools.IsFileComplete(file))
+                    StartPDF4PreviewFile(file, cfg, sch);
             }
         }
 
@@ -456,10 +456,10 @@ namespace DraviTix.Classes.Main
                     try
                     {
                         // The config is reloaded for each file so that changes made while a batch
-                        // is running are used. If it has been removed, the rest of the batch waits
-                        // for a later pass.
+                        // is running are used. If it has been removed, the file goes back to the
+                        // input folder and the rest of the batch waits for a later pass.
                         cfg = DraviTix.Classes.Config.ConfigBase.GetConfig(cfg.id);
-                        if (cfg == null) { break; }
+                        if (cfg == null) { Tools.FileMove(tmpFile, file, true); break; }
                         using (RunPPFFile trdFile = new RunPPFFile(tmpFile, cfg, sch)) { }
                         System.Threading.Thread.Sleep(100);
                     }

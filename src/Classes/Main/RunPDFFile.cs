@@ -39,6 +39,8 @@ namespace DraviTix.Classes.Main
             {
                 Tools.FileMoveError(pdfPath, true);
                 LogFiles.SaveLogFile("runpdf file: " + ex.Message, 1);
+                // The caller gets no object to dispose.
+                Dispose();
                 throw new Exception(ex.Message);
             }
         }
@@ -103,9 +105,10 @@ namespace DraviTix.Classes.Main
             string ppfID = mPPF._id;
             string mmID = mm.id;
             // For a log id of the form "Log_yyyy-MM-ddTHH:mm:ss.fff_name", this is the position
-            // just after the '.'. Counter 1 turns ".fff" into ".1fff".
+            // just after the '.'. Counter 1 turns ".fff" into ".1fff". Without a '.', it is just
+            // after the first '_'.
             int posInsert = mmID.IndexOf('.') + 1;
-            if (posInsert < 0) posInsert = mmID.IndexOf('_') + 1;
+            if (posInsert <= 0) posInsert = mmID.IndexOf('_') + 1;
             // Clients are tried widest plate first. A client matches when its plate_width is
             // within 5 of the first separation width, or when it is zero or negative, which
             // accepts any width. The first match uses mm and the base id. Each later match appends

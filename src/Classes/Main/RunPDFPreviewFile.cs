@@ -57,13 +57,15 @@ namespace DraviTix.Classes.Main
                     string destSide = Path.Combine(_config.file_move_path, DateTime.Now.ToString("yyyyMMdd"), pdf4preview.JobName, pdf4preview.SheetNumber, pdf4preview.Side);
                     if (!Directory.Exists(destSide)) Directory.CreateDirectory(destSide);
                     string destFile = Path.Combine(destSide, destName);
-                    CopyFile(pdfPath, destFile);
+                    if (!CopyFile(pdfPath, destFile))
+                        throw new Exception("Failed copy to " + destFile);
                     pdf4preview.FilePath = Tools.GetUNCPath(destFile);
                     // Only the first client is used. An empty client list throws here, and the
                     // catch below reports it.
                     pdf4preview.ClientIP = _config.clients[0].ip;
                     LogFiles.SaveLogFile("insert preview doc " + pdf4preview._id, 2);
-                    InsertCouchDocument(pdf4preview);
+                    if (InsertCouchDocument(pdf4preview) == "")
+                        throw new Exception("Failed insert preview doc " + pdf4preview._id);
                     LogFiles.SaveLogFile("End preview : " + Path.GetFileNameWithoutExtension(pdfPath), 2);
                     pdf4preview = null;
                     mm.actionType = myMessage.ActionType.EndServer;
@@ -87,8 +89,7 @@ namespace DraviTix.Classes.Main
         }
 
         /// <summary>
-        /// A failed create is logged and "" is returned. The update result is not returned, so that
-        /// branch also gives "".
+        /// The new revision; a failed create or update gives "", a failed create is also logged.
         /// </summary>
         private string InsertCouchDocument(PDF4Preview mPDF)
         {
@@ -106,7 +107,7 @@ namespace DraviTix.Classes.Main
             }
             else
             {
-                couchDB.UPDATE_Couch(JsonConvert.SerializeObject(mPDF), mPDF._id, _mDocRev, false);
+                return couchDB.UPDATE_Couch(JsonConvert.SerializeObject(mPDF), mPDF._id, _mDocRev, false);
             }
 
             return "";

@@ -105,13 +105,14 @@ namespace DraviTix.Classes.Main
                                 string ppfID = mPPF._id;
                                 string mmID = mm.id;
                                 int posInsert = mmID.IndexOf('.') + 1;
-                                if (posInsert < 0) posInsert = mmID.IndexOf('_') + 1;
+                                if (posInsert <= 0) posInsert = mmID.IndexOf('_') + 1;
                                 if (_config.pdf4preview)
                                 {
                                     if (Config.ConfigBase.light_version) { mPPF.InputType = "preview"; }
 
                                     // If both sides have images, the back overwrites fileTmp and
-                                    // Side, so only the back PDF is archived.
+                                    // Side, so only the back PDF is archived and the front one is
+                                    // deleted.
                                     string fileTmp = "";
                                     if (mPPF.Front.PreviewFullImage != null)
                                     {
@@ -121,6 +122,7 @@ namespace DraviTix.Classes.Main
                                     }
                                     if (mPPF.Back.PreviewFullImage != null)
                                     {
+                                        Tools.FileDelete(fileTmp);
                                         fileTmp = Path.Combine(Config.ConfigBase.PathTemp, $"{mPPF.JobName}_back.pdf");
                                         mPPF.Back.PreviewFullImage.Write(fileTmp, MagickFormat.Pdf);
                                         mPPF.Side = "Back";
@@ -200,6 +202,8 @@ namespace DraviTix.Classes.Main
             catch (OutOfMemoryException oex)
             {
                 LogFiles.SaveLogFile("Run ppf file mem: " + oex.Message, 3);
+                // The caller gets no object to dispose.
+                Dispose();
                 throw new OutOfMemoryException();
             }
             catch (Exception ex)
@@ -263,9 +267,9 @@ namespace DraviTix.Classes.Main
         private bool InsertCouchImagesSeparation(string jobName, int sheetNumber, Side side, string sideName, ref string _rev)
         {
             bool insertOk = false;
+            string tmpRev = _rev;
             try
             {
-                string tmpRev = _rev;
                 Stopwatch stopwatch = new Stopwatch();
                 List<long> elTime = new List<long>();
                 side.separations.ForEach(s =>
@@ -281,6 +285,8 @@ namespace DraviTix.Classes.Main
             }
             catch (Exception ex)
             {
+                // The uploads that went through moved the revision on.
+                _rev = tmpRev;
                 var mm = new myMessage
                 {
                     messageType = myMessage.MessageType.ppfLog,

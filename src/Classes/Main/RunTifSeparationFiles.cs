@@ -33,6 +33,8 @@ namespace DraviTix.Classes.Main
                 // carrying only the message is thrown, so the original stack trace is lost.
                 currentTifsJob.ForEach((ff) => Tools.FileMoveError(ff.filePath, true));
                 LogFiles.SaveLogFile("runpdf file: " + ex.Message, 1);
+                // The caller gets no object to dispose.
+                Dispose();
                 throw new Exception(ex.Message);
             }
         }

@@ -88,8 +88,9 @@ namespace DraviTix.Classes.Main
                 {
                     sw2.Start();
                     // If Magick.NET cannot read the file, System.Drawing makes a thumbnail with a
-                    // long side of about 1200 px and loads that at 25.4 density. If both loaders
-                    // fail, the empty image from the start is used.
+                    // long side of about 1200 px (a smaller image keeps its size) and loads that
+                    // at 25.4 density. If both loaders fail, the empty image from the start is
+                    // used.
                     magickimage = new MagickImage(img.path);
                     sw2.Stop(); sw2.Reset();
                 }
@@ -98,11 +99,14 @@ namespace DraviTix.Classes.Main
                     LogFiles.SaveLogFile("tiff load im- " + ex.Message, 1);
                     try
                     {
-                        System.Drawing.Image orgImage = System.Drawing.Image.FromFile(img.path);
-                        // Integer division: s becomes 0 when the long side is under 1200 px, which
-                        // makes the thumbnail division throw and skips the fallback.
-                        int s = (int)Math.Max(orgImage.Width, orgImage.Height) / 1200;
-                        orgImage.GetThumbnailImage(orgImage.Width / s, orgImage.Height / s, null, IntPtr.Zero).Save(img.path + ".jpg");
+                        using (System.Drawing.Image orgImage = System.Drawing.Image.FromFile(img.path))
+                        {
+                            // Integer division, at least 1: an image whose long side is under
+                            // 1200 px keeps its size.
+                            int s = Math.Max(1, Math.Max(orgImage.Width, orgImage.Height) / 1200);
+                            using (System.Drawing.Image thumbnail = orgImage.GetThumbnailImage(orgImage.Width / s, orgImage.Height / s, null, IntPtr.Zero))
+                                thumbnail.Save(img.path + ".jpg");
+                        }
                         magickimage = new MagickImage(img.path + ".jpg");
                         magickimage.Density = new Density(25.4);
                         File.Delete(img.path + ".jpg");
