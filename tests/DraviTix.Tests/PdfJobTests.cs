@@ -65,6 +65,9 @@ namespace DraviTix.Tests
                 using (var preview = new ImageMagick.MagickImage(png))
                     Assert.Equal(ImageMagick.MagickFormat.Png, preview.Format);
             }
+
+            // A name the database refuses as a document id fails the job.
+            Assert.ThrowsAny<Exception>(() => new RunPDFFile(MakePdf(folder, "_Draft_4_Back.pdf"), cfg, scheme, message.id, new DateTime(2026, 1, 1), ref message));
         }
 
         [Fact]

@@ -54,6 +54,11 @@ namespace DraviTix.Tests
                 Assert.Equal("EndServer", (string)log["status"]);
                 Assert.NotNull(log["_attachments"]["front.png"]);
                 Assert.Equal(new[] { "BLACK", "0", "0", "0" }, log["rgb_colors"]["front"][0].Select(v => (string)v));
+
+                // A name the database refuses as a document id fails the job.
+                using (new RunPPFFile(PpfMaker.Write(TestSetup.NewFolder(), "_Draft_2_Back.ppf", false, ("Cyan", 0, 0, 20, 30)), NewConfig(-1), Scheme)) { }
+                JToken draft = JObject.Parse(couch.GetJson_ViewDoc("Logs", ""))["rows"].Single(r => (string)r["value"]["job_name"] == "_Draft_2_Back")["value"];
+                Assert.Equal("EndError", (string)draft["status"]);
             }
         }
 

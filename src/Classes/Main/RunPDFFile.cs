@@ -138,6 +138,7 @@ namespace DraviTix.Classes.Main
                     // The document is written first to get a revision. Each attachment write
                     // returns a new revision, which the next write must use.
                     string mDocRev = InsertCouchDocument(mPPF_DB);
+                    if (mDocRev == "") throw new Exception("Failed insert doc " + mPPF_DB._id);
                     LogFiles.SaveLogFile("runnPDF insert sides", 2);
                     mDocRev = InsertCouchSidesZip(mPPF_DB, mDocRev);
                     InsertCouchImages(mPPF, mDocRev);

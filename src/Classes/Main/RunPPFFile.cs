@@ -159,6 +159,7 @@ namespace DraviTix.Classes.Main
                                         PPF_db mPPF_DB = new PPF_db(mPPF);
                                         LogFiles.SaveLogFile("runnPPF insert doc", 2);
                                         string mDocRev = InsertCouchDocument(mPPF_DB);
+                                        if (mDocRev == "") throw new Exception("Failed insert doc " + mPPF_DB._id);
                                         LogFiles.SaveLogFile("runnPPF insert sides", 2);
                                         mDocRev = InsertCouchSidesZip(mPPF_DB, mDocRev);
                                         LogFiles.SaveLogFile("runnPPF insert img", 2);

@@ -155,6 +155,7 @@ namespace DraviTix.Classes.Main
                     // The document must exist before the attachments, and each upload returns the
                     // revision that the next upload needs.
                     string rev = InsertCouchDocument(ppfDB);
+                    if (rev == "") throw new Exception("Failed insert doc " + ppfDB._id);
                     LogFiles.SaveLogFile("runntif insert sides", 2);
                     rev = InsertCouchSidesZip(ppfDB, rev);
 
