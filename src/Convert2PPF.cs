@@ -93,22 +93,22 @@ namespace DraviTix
             }
             catch (System.InsufficientMemoryException ex_ime)
             {
-                LogFiles.SaveLogFile("Failed load PPF file ime! " + ex_ime.Message, 1);
+                LogFiles.SaveLogFile("Failed load PPF file ime! " + ex_ime.Message, LogFiles.LOG_FAILED);
                 return "MemoryFailed";
             }
             catch (System.MissingMemberException ex_mme)
             {
-                LogFiles.SaveLogFile("Failed load PPF file mme! " + ex_mme.Message, 1);
+                LogFiles.SaveLogFile("Failed load PPF file mme! " + ex_mme.Message, LogFiles.LOG_FAILED);
                 return "MemoryFailed";
             }
             catch (System.OutOfMemoryException ex_ome)
             {
-                LogFiles.SaveLogFile("Failed load PPF file ome! " + ex_ome.Message, 1);
+                LogFiles.SaveLogFile("Failed load PPF file ome! " + ex_ome.Message, LogFiles.LOG_FAILED);
                 return "MemoryFailed";
             }
             catch (Exception ex)
             {
-                LogFiles.SaveLogFile("Failed load PPF file ! " + ex.Message, 1);
+                LogFiles.SaveLogFile("Failed load PPF file ! " + ex.Message, LogFiles.LOG_FAILED);
                 error = ex.Message;
                 ppf = null;
                 return error;
@@ -419,7 +419,7 @@ namespace DraviTix
             }
             catch (AccessViolationException ex)
             {
-                LogFiles.SaveLogFile("build mat: " + ex.Message, 3);
+                LogFiles.SaveLogFile("build mat: " + ex.Message, LogFiles.LOG_INFO);
                 System.Runtime.InteropServices.Marshal.FreeHGlobal(imagePtr);
                 MagickImage tmpP = new MagickImage(ImageMagick.MagickColors.Transparent, (uint)width, (uint)height);
                 return tmpP;

@@ -59,7 +59,7 @@ namespace DraviTix.Classes
                     case 2://blue
                         log = "message: " + log;
                         break;
-                    case 1://red
+                    case LOG_FAILED://red
                         log = "failed:  " + log;
                         break;
                     default:
@@ -79,7 +79,7 @@ namespace DraviTix.Classes
                     case 2://blue
                         tmpcol = "blue";
                         break;
-                    case 1://red
+                    case LOG_FAILED://red
                         tmpcol = "red";
                         break;
                     default:
@@ -126,7 +126,7 @@ namespace DraviTix.Classes
                     case 2://blue
                         log = "message: " + log;
                         break;
-                    case 1://red
+                    case LOG_FAILED://red
                         log = "failed:  " + log;
                         break;
                     default:
@@ -146,7 +146,7 @@ namespace DraviTix.Classes
                     case 2://blue
                         tmpcol = "blue";
                         break;
-                    case 1://red
+                    case LOG_FAILED://red
                         tmpcol = "red";
                         break;
                     default:
@@ -219,7 +219,7 @@ namespace DraviTix.Classes
                 }
                 catch(IOException error)
                 {
-                    SaveLogFile("delete old log files" + error.Message, 1);
+                    SaveLogFile("delete old log files" + error.Message, LogFiles.LOG_FAILED);
                 }
             }
         }

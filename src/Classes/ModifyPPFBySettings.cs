@@ -80,26 +80,26 @@ namespace DraviTix.Classes
 
 
                 if (ppf == null)
-                    LogFiles.SaveLogFile("modify null", 1);
+                    LogFiles.SaveLogFile("modify null", LogFiles.LOG_FAILED);
             }
             catch (InsufficientMemoryException ime)
             {
-                LogFiles.SaveLogFile("ModifyBySetting ime! " + ime.Message, 1);
+                LogFiles.SaveLogFile("ModifyBySetting ime! " + ime.Message, LogFiles.LOG_FAILED);
                 memoryException = true;
             }
             catch (MissingMemberException mme)
             {
-                LogFiles.SaveLogFile("ModifyBySetting mme! " + mme.Message, 1);
+                LogFiles.SaveLogFile("ModifyBySetting mme! " + mme.Message, LogFiles.LOG_FAILED);
                 memoryException = true;
             }
             catch (OutOfMemoryException ome)
             {
-                LogFiles.SaveLogFile("ModifyBySetting ome! " + ome.Message, 1);
+                LogFiles.SaveLogFile("ModifyBySetting ome! " + ome.Message, LogFiles.LOG_FAILED);
                 memoryException = true;
             }
             catch (Exception e)
             {
-                LogFiles.SaveLogFile("ModifyBySetting: " + e.Source + "::" + e.Message, 1);
+                LogFiles.SaveLogFile("ModifyBySetting: " + e.Source + "::" + e.Message, LogFiles.LOG_FAILED);
                 // A partly prepared job is no result.
                 ppf = null;
             }

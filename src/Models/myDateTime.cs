@@ -202,7 +202,7 @@ namespace DraviTix.Models
              }
             catch (Exception ex)
             {
-                Classes.LogFiles.SaveLogFile("read logs: " + ex.Message, 1);
+                Classes.LogFiles.SaveLogFile("read logs: " + ex.Message, Classes.LogFiles.LOG_FAILED);
             }
         }
 
@@ -245,7 +245,7 @@ namespace DraviTix.Models
             }
             catch(Exception ex)
             {
-                Classes.LogFiles.SaveLogFile(ex.Source + " # " + ex.Message, 1);
+                Classes.LogFiles.SaveLogFile(ex.Source + " # " + ex.Message, Classes.LogFiles.LOG_FAILED);
             }
         }
 

@@ -40,7 +40,7 @@ namespace DraviTix.Classes.Main
             }
             catch (Exception exc)
             {
-                LogFiles.SaveLogFile(("Failed load PPF file! " + exc.Message), 1);
+                LogFiles.SaveLogFile(("Failed load PPF file! " + exc.Message), LogFiles.LOG_FAILED);
                 error = exc.Message;
                 ppf = null;
             }
@@ -205,7 +205,7 @@ namespace DraviTix.Classes.Main
 
                 string[] tifList = Directory.GetFiles(PathTemp, string.Format("{0}*.tif", filenameGuid));
 
-                LogFiles.SaveLogFile(string.Format("separations {0}", tifList.Length), 3); // Debug
+                LogFiles.SaveLogFile(string.Format("separations {0}", tifList.Length), LogFiles.LOG_INFO); // Debug
                 // If nothing has appeared yet, the folder is polled up to 3 more times at 5 s
                 // intervals, at most about 15 s, before giving up with an empty list.
                 int wait = 3;
@@ -213,7 +213,7 @@ namespace DraviTix.Classes.Main
                 {
                     System.Threading.Thread.Sleep(5000);
                     tifList = Directory.GetFiles(PathTemp, string.Format("{0}*.tif", filenameGuid));
-                    LogFiles.SaveLogFile(string.Format("separations {0}", tifList.Length), 3); // Debug
+                    LogFiles.SaveLogFile(string.Format("separations {0}", tifList.Length), LogFiles.LOG_INFO); // Debug
                     wait--;
                 }
 
@@ -237,7 +237,7 @@ namespace DraviTix.Classes.Main
                 }
 
             }
-            catch (Exception ex) { LogFiles.SaveLogFile("convert files sep: " + ex.Message, 1); }
+            catch (Exception ex) { LogFiles.SaveLogFile("convert files sep: " + ex.Message, LogFiles.LOG_FAILED); }
             return gsFiles;
         }
 

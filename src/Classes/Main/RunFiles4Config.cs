@@ -98,7 +98,7 @@ namespace DraviTix.Classes.Main
                     }
 
                 }
-                catch (Exception ex) { LogFiles.SaveLogFile("run files " + ConfigName + ": " + ex.Message, 1); }
+                catch (Exception ex) { LogFiles.SaveLogFile("run files " + ConfigName + ": " + ex.Message, LogFiles.LOG_FAILED); }
                 Thread.Sleep(1000);
             }
         }
@@ -226,7 +226,7 @@ namespace DraviTix.Classes.Main
                 info.actionType = Classes.myMessage.ActionType.EndError;
                 info.message = "Start tiff run failed!";
                 AppMessages.Message = info;
-                LogFiles.SaveLogFile(string.Format("runPDF file: {0}", ex.Message), 1);
+                LogFiles.SaveLogFile(string.Format("runPDF file: {0}", ex.Message), LogFiles.LOG_FAILED);
                 currentTifsJob.ForEach(ff =>
                 {
                     // Every file in the failed job goes to the error location and is then deleted
@@ -257,7 +257,7 @@ namespace DraviTix.Classes.Main
                 info.actionType = Classes.myMessage.ActionType.EndError;
                 info.message = "Detele tiff faild!";
                 AppMessages.Message = info;
-                LogFiles.SaveLogFile(string.Format("runPDF file manegement: {0}", ex.Message), 1);
+                LogFiles.SaveLogFile(string.Format("runPDF file manegement: {0}", ex.Message), LogFiles.LOG_FAILED);
                 currentTifsJob.ForEach(ff => Tools.FileDelete(ff.filePath));
             }
         }
@@ -290,7 +290,7 @@ namespace DraviTix.Classes.Main
             }
             catch (Exception ex)
             {
-                LogFiles.SaveLogFile(string.Format("PPF4Preview: {0}", ex.Message), 1);
+                LogFiles.SaveLogFile(string.Format("PPF4Preview: {0}", ex.Message), LogFiles.LOG_FAILED);
                 Tools.FileMoveError(filePath, true);
                 Tools.FileDelete(filePath);
                 return;
@@ -300,14 +300,14 @@ namespace DraviTix.Classes.Main
                 System.Threading.Thread.Sleep(100);
                 if (!success)
                 {
-                    LogFiles.SaveLogFile(string.Format("PPF4Preview failed convert file {0}", filePath), 1);
+                    LogFiles.SaveLogFile(string.Format("PPF4Preview failed convert file {0}", filePath), LogFiles.LOG_FAILED);
                     Tools.FileMoveError(filePath, true);
                 }
                 Tools.FileDelete(filePath);
             }
             catch (Exception ex)
             {
-                LogFiles.SaveLogFile(string.Format("PPF4Preview file manegement: {0}", ex.Message), 1);
+                LogFiles.SaveLogFile(string.Format("PPF4Preview file manegement: {0}", ex.Message), LogFiles.LOG_FAILED);
                 Tools.FileDelete(filePath);
             }
         }
@@ -399,7 +399,7 @@ namespace DraviTix.Classes.Main
                 info.actionType = Classes.myMessage.ActionType.EndError;
                 info.message = "Start pdf failed!";
                 AppMessages.Message = info;
-                LogFiles.SaveLogFile(string.Format("runPDF file: {0}", ex.Message), 1);
+                LogFiles.SaveLogFile(string.Format("runPDF file: {0}", ex.Message), LogFiles.LOG_FAILED);
                 Tools.FileMoveError(sfile, true);
                 Tools.FileDelete(sfile);
                 return;
@@ -425,7 +425,7 @@ namespace DraviTix.Classes.Main
                 info.actionType = Classes.myMessage.ActionType.EndError;
                 info.message = "Delete pdf file failed!";
                 AppMessages.Message = info;
-                LogFiles.SaveLogFile(string.Format("runPDF file manegement: {0}", ex.Message), 1);
+                LogFiles.SaveLogFile(string.Format("runPDF file manegement: {0}", ex.Message), LogFiles.LOG_FAILED);
                 Tools.FileDelete(sfile);
             }
         }
@@ -465,14 +465,14 @@ namespace DraviTix.Classes.Main
                     }
                     catch (OutOfMemoryException exOut)
                     {
-                        LogFiles.SaveLogFile(string.Format("runPPF file manegement out of memory: {0}", exOut.Message), 1);
+                        LogFiles.SaveLogFile(string.Format("runPPF file manegement out of memory: {0}", exOut.Message), LogFiles.LOG_FAILED);
                         // After an out-of-memory error the temp file is left where it is and the
                         // remaining files wait for the next pass.
                         break;
                     }
                     catch (Exception ex)
                     {
-                        LogFiles.SaveLogFile(string.Format("runPPF: {0}", ex.Message), 1);
+                        LogFiles.SaveLogFile(string.Format("runPPF: {0}", ex.Message), LogFiles.LOG_FAILED);
                         //add file to error
                         Tools.FileMoveError(tmpFile, true);
                         Tools.FileDelete(tmpFile);
@@ -491,7 +491,7 @@ namespace DraviTix.Classes.Main
                     }
                     catch (Exception ex)
                     {
-                        LogFiles.SaveLogFile(string.Format("runPPF file manegement: {0}", ex.Message), 1);
+                        LogFiles.SaveLogFile(string.Format("runPPF file manegement: {0}", ex.Message), LogFiles.LOG_FAILED);
                         Tools.FileDelete(tmpFile);
                     }
                 }

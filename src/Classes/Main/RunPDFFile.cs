@@ -38,7 +38,7 @@ namespace DraviTix.Classes.Main
             catch (Exception ex)
             {
                 Tools.FileMoveError(pdfPath, true);
-                LogFiles.SaveLogFile("runpdf file: " + ex.Message, 1);
+                LogFiles.SaveLogFile("runpdf file: " + ex.Message, LogFiles.LOG_FAILED);
                 // The caller gets no object to dispose.
                 Dispose();
                 throw new Exception(ex.Message);
@@ -145,9 +145,9 @@ namespace DraviTix.Classes.Main
                     // insert img                    
                     int imgCount = 0;
                     if (mPPF.Front?.PreviewFullImage != null) { couchDB.PNG_Couch(logFileID, "front.png", mPPF.Front.PreviewFullImage.ToByteArray(), ""); imgCount++; }
-                    else { LogFiles.SaveLogFile("insert log front: no image: " + _logID, 3); }
+                    else { LogFiles.SaveLogFile("insert log front: no image: " + _logID, LogFiles.LOG_INFO); }
                     if (mPPF.Back?.PreviewFullImage != null) { couchDB.PNG_Couch(logFileID, "back.png", mPPF.Back.PreviewFullImage.ToByteArray(), ""); imgCount++; }
-                    else { LogFiles.SaveLogFile("insert log back: no image: " + _logID, 3); }
+                    else { LogFiles.SaveLogFile("insert log back: no image: " + _logID, LogFiles.LOG_INFO); }
                     // When no side has a rendered preview (for example, when coverage was not
                     // calculated), the archived PDF is rasterised and stored as front.png instead.
                     if (imgCount == 0 && Tools.IsFileComplete(mPPF.Pdf4PreviewPath))
@@ -281,7 +281,7 @@ namespace DraviTix.Classes.Main
                     actionType = myMessage.ActionType.EndError
                 };
                 AppMessages.Message = mm;
-                LogFiles.SaveLogFile("runPDF insert separation in DB!", 1);
+                LogFiles.SaveLogFile("runPDF insert separation in DB!", LogFiles.LOG_FAILED);
                 insertOk = false;
             }
             return insertOk;

@@ -77,7 +77,7 @@ namespace DraviTix.Classes.Main
             {
                 mm.actionType = myMessage.ActionType.EndError;
                 mm.message = "Start pdf preview failed!";
-                LogFiles.SaveLogFile("runpreview: " + ex.Message, 1);
+                LogFiles.SaveLogFile("runpreview: " + ex.Message, LogFiles.LOG_FAILED);
             }
             // Either EndServer or EndError is sent, but only if Start was sent.
             if (mm.id != "") { AppMessages.Message = mm; }
@@ -102,7 +102,7 @@ namespace DraviTix.Classes.Main
                 }
                 catch (Exception e)
                 {
-                    LogFiles.SaveLogFile($"insert couch doc : {mPDF._id} - {e.Message}", 1);
+                    LogFiles.SaveLogFile($"insert couch doc : {mPDF._id} - {e.Message}", LogFiles.LOG_FAILED);
                 }
             }
             else

@@ -67,7 +67,7 @@ namespace DraviTix.Classes.Main
                             mm.actionType = myMessage.ActionType.EndError;
                             AppMessages.Message = mm;
                             Tools.FileMoveError(ppfPath, true);
-                            LogFiles.SaveLogFile("runppf for " + mm.job_name + ": " + loadRes, 1);
+                            LogFiles.SaveLogFile("runppf for " + mm.job_name + ": " + loadRes, LogFiles.LOG_FAILED);
                         }
                         else
                         {
@@ -202,7 +202,7 @@ namespace DraviTix.Classes.Main
             }
             catch (OutOfMemoryException oex)
             {
-                LogFiles.SaveLogFile("Run ppf file mem: " + oex.Message, 3);
+                LogFiles.SaveLogFile("Run ppf file mem: " + oex.Message, LogFiles.LOG_INFO);
                 // The caller gets no object to dispose.
                 Dispose();
                 throw new OutOfMemoryException();
@@ -213,7 +213,7 @@ namespace DraviTix.Classes.Main
                 mm.message = "Start ppf file filed!";
                 AppMessages.Message = mm;
                 Tools.FileMoveError(ppfPath, true);
-                LogFiles.SaveLogFile("runppffile: " + ex.Message, 1);
+                LogFiles.SaveLogFile("runppffile: " + ex.Message, LogFiles.LOG_FAILED);
             }
         }
 
@@ -235,7 +235,7 @@ namespace DraviTix.Classes.Main
                 }
                 catch (Exception e)
                 {
-                    LogFiles.SaveLogFile("runPPF failed insert couch doc :" + e.Message, 1);
+                    LogFiles.SaveLogFile("runPPF failed insert couch doc :" + e.Message, LogFiles.LOG_FAILED);
                 }
             }
             else
@@ -296,7 +296,7 @@ namespace DraviTix.Classes.Main
                     actionType = myMessage.ActionType.EndError
                 };
                 AppMessages.Message = mm;
-                LogFiles.SaveLogFile("runPPF failed insert separation in DB! " + ex.Message, 3);
+                LogFiles.SaveLogFile("runPPF failed insert separation in DB! " + ex.Message, LogFiles.LOG_INFO);
                 insertOk = false;
             }
             return insertOk;

@@ -32,7 +32,7 @@ namespace DraviTix.Classes.Main
                 // On any failure every input file of the job is moved aside, then a new exception
                 // carrying only the message is thrown, so the original stack trace is lost.
                 currentTifsJob.ForEach((ff) => Tools.FileMoveError(ff.filePath, true));
-                LogFiles.SaveLogFile("runpdf file: " + ex.Message, 1);
+                LogFiles.SaveLogFile("runpdf file: " + ex.Message, LogFiles.LOG_FAILED);
                 // The caller gets no object to dispose.
                 Dispose();
                 throw new Exception(ex.Message);
@@ -283,7 +283,7 @@ namespace DraviTix.Classes.Main
                     job_name = jobName,
                     actionType = myMessage.ActionType.EndError
                 };
-                LogFiles.SaveLogFile("runPDF insert separation in DB!", 1);
+                LogFiles.SaveLogFile("runPDF insert separation in DB!", LogFiles.LOG_FAILED);
                 retVal = false;
             }
             return retVal;

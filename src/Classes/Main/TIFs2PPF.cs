@@ -44,7 +44,7 @@ namespace DraviTix.Classes.Main
             }
             catch (Exception ex)
             {
-                LogFiles.SaveLogFile("Failed load PPF file! " + ex.Message, 1);
+                LogFiles.SaveLogFile("Failed load PPF file! " + ex.Message, LogFiles.LOG_FAILED);
                 error = ex.Message;
                 ppf = null;
             }
@@ -96,7 +96,7 @@ namespace DraviTix.Classes.Main
                 }
                 catch (Exception ex)
                 {
-                    LogFiles.SaveLogFile("tiff load im- " + ex.Message, 1);
+                    LogFiles.SaveLogFile("tiff load im- " + ex.Message, LogFiles.LOG_FAILED);
                     try
                     {
                         using (System.Drawing.Image orgImage = System.Drawing.Image.FromFile(img.path))
@@ -113,7 +113,7 @@ namespace DraviTix.Classes.Main
                     }
                     catch (Exception ex2)
                     {
-                        LogFiles.SaveLogFile("tiff load bm- " + ex2.Message, 1);
+                        LogFiles.SaveLogFile("tiff load bm- " + ex2.Message, LogFiles.LOG_FAILED);
                     }
                 }
                 try
@@ -139,7 +139,7 @@ namespace DraviTix.Classes.Main
                 }
                 catch (Exception ex)
                 {
-                    LogFiles.SaveLogFile("tiff sep " + ex.Message, 1);
+                    LogFiles.SaveLogFile("tiff sep " + ex.Message, LogFiles.LOG_FAILED);
                 }
             });
             sw.Stop();
@@ -224,7 +224,7 @@ namespace DraviTix.Classes.Main
             }
             catch (Exception ex)
             {
-                LogFiles.SaveLogFile("Add separation: " + ex.Message, 3);
+                LogFiles.SaveLogFile("Add separation: " + ex.Message, LogFiles.LOG_INFO);
             }
         }
 
