@@ -82,9 +82,9 @@ namespace DraviTix
             this.cmbValue.Size = new System.Drawing.Size(121, 26);
             this.cmbValue.TabIndex = 2;
             this.cmbValue.Visible = false;
-            this.cmbValue.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.comboBox1_DrawItem_1);
-            this.cmbValue.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
-            this.cmbValue.DropDownClosed += new System.EventHandler(this.comboBox1_DropDownClosed);
+            this.cmbValue.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.cmbValue_DrawItem);
+            this.cmbValue.SelectedIndexChanged += new System.EventHandler(this.cmbValue_SelectedIndexChanged);
+            this.cmbValue.DropDownClosed += new System.EventHandler(this.cmbValue_DropDownClosed);
             this.cmbValue.Resize += new System.EventHandler(this.cmbValue_Resize);
             // 
             // pctValue

@@ -363,7 +363,7 @@ namespace DraviTix
         /// </summary>
         /// <param name="sender">이벤트 오브젝트</param>
         /// <param name="e">이벤트 핸들러</param>
-        private void comboBox1_DrawItem_1(object sender, DrawItemEventArgs e)
+        private void cmbValue_DrawItem(object sender, DrawItemEventArgs e)
         {
             var comboBox = sender as ComboBox;
  
@@ -398,7 +398,7 @@ namespace DraviTix
         {
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbValue_SelectedIndexChanged(object sender, EventArgs e)
         {
             // List selection changes also raise ItemCheckChanged, so one event covers both toggle
             // and list items.
@@ -407,7 +407,7 @@ namespace DraviTix
             this.CheckChanged();
         }
 
-        private void comboBox1_DropDownClosed(object sender, EventArgs e)
+        private void cmbValue_DropDownClosed(object sender, EventArgs e)
         {
 
         }
