@@ -311,8 +311,8 @@ namespace DraviTix
             //Resize on import:
 
             int iPPFWidthMM = separation.ImageWidth.PixelToMm(separation.DPI);
-            double dPPFNewWidth = (double)separation.ImageWidth / (double)separation.ImageHeight;
-            int iPPFNewHeigth = (iPPFWidthMM / dPPFNewWidth).ToInt();
+            double dPPFAspectRatio = (double)separation.ImageWidth / (double)separation.ImageHeight;
+            int iPPFNewHeigth = (iPPFWidthMM / dPPFAspectRatio).ToInt();
 
             separation.PreviewImage?.Resize((uint)iPPFWidthMM, 0);
             separation.ImageWidth = iPPFWidthMM;
@@ -352,8 +352,8 @@ namespace DraviTix
             //Resize on import:
 
             int iPPFWidthMM = separation.ImageWidth.PixelToMm(separation.DPI);
-            double dPPFNewWidth = (double)separation.ImageWidth / (double)separation.ImageHeight;
-            int iPPFNewHeigth = (iPPFWidthMM / dPPFNewWidth).ToInt();
+            double dPPFAspectRatio = (double)separation.ImageWidth / (double)separation.ImageHeight;
+            int iPPFNewHeigth = (iPPFWidthMM / dPPFAspectRatio).ToInt();
 
             separation.PreviewImage?.Resize((uint)iPPFWidthMM, 0);
 

@@ -320,10 +320,10 @@ namespace DraviTix.Classes
                         jobX.jobData = sJobData;
                         jobX.imgData = new List<stImages>();
 
-                        dynamic objJhon = JsonConvert.DeserializeObject(sJobData);
-                        if ((objJhon._attachments) != null)
+                        dynamic objJobData = JsonConvert.DeserializeObject(sJobData);
+                        if ((objJobData._attachments) != null)
                         {
-                            foreach (var img in objJhon._attachments)
+                            foreach (var img in objJobData._attachments)
                             {
                                 string imgName = "";
                                 // Each attachment is a JSON property whose ToString() starts with
@@ -346,7 +346,7 @@ namespace DraviTix.Classes
                                     // Attachments are fetched at the job's current revision, so
                                     // the archive holds the images as they were when this job was
                                     // read.
-                                    image.data = _couch.GetAttachmentRequest(objJhon._id.ToString(), objJhon._rev.ToString(), imgName);
+                                    image.data = _couch.GetAttachmentRequest(objJobData._id.ToString(), objJobData._rev.ToString(), imgName);
                                     jobX.imgData.Add(image);
                                 }
                             }
@@ -365,10 +365,10 @@ namespace DraviTix.Classes
                             logX.jobData = sLogData;
                             logX.imgData = new List<stImages>();
 
-                            dynamic objSchema = JsonConvert.DeserializeObject(sLogData);
-                            if ((objSchema._attachments) != null)
+                            dynamic objLogData = JsonConvert.DeserializeObject(sLogData);
+                            if ((objLogData._attachments) != null)
                             {
-                                foreach (var img in objSchema._attachments)
+                                foreach (var img in objLogData._attachments)
                                 {
                                     string imgName = "";
                                     string txt = img.ToString();
@@ -386,9 +386,9 @@ namespace DraviTix.Classes
                                         // Log images carry the log's own id as their owner, not
                                         // the job id, so on restore they are attached to the log
                                         // document.
-                                        image.job = objSchema._id;
+                                        image.job = objLogData._id;
                                         image.name = imgName;
-                                        image.data = _couch.GetAttachmentRequest(objSchema._id.ToString(), objSchema._rev.ToString(), imgName);
+                                        image.data = _couch.GetAttachmentRequest(objLogData._id.ToString(), objLogData._rev.ToString(), imgName);
 
                                         logX.imgData.Add(image);
                                     }
@@ -398,7 +398,7 @@ namespace DraviTix.Classes
                         }
 
                         //limpiando
-                        objJhon = null;
+                        objJobData = null;
                     }
 
                     //limpiando

@@ -202,7 +202,7 @@ namespace DraviTix.Classes
 
             DateTime dtNow = DateTime.Now;
             dtNow = dtNow.AddDays(-10);
-            long.TryParse(dtNow.ToString("yyyyMMdd"), out long broj);
+            long.TryParse(dtNow.ToString("yyyyMMdd"), out long oldestKept);
             foreach (string file in Directory.GetFiles(m_strLogPath, logTypeText ? "*.txt" : "*.html"))
             {
                 string p = Path.GetFileName(file);
@@ -210,8 +210,8 @@ namespace DraviTix.Classes
                 {
                     if (p.Length > 8)
                     {
-                        long.TryParse(p.Substring(0, 8), out long ret);
-                        if (ret > 2000 && (broj > ret))
+                        long.TryParse(p.Substring(0, 8), out long fileDay);
+                        if (fileDay > 2000 && (oldestKept > fileDay))
                         {
                             Tools.FileDelete(file);
                         }

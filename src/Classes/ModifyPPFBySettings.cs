@@ -178,7 +178,7 @@ namespace DraviTix.Classes
 
         void RotateImage()
         {
-            double dummy = 0.0;
+            double tmpW = 0.0;
 
             // Only angles strictly between 0 and 360 rotate; the stored width and height are
             // swapped only for a quarter turn, as at 180 the picture keeps its shape.
@@ -193,9 +193,9 @@ namespace DraviTix.Classes
 
                     if (!swapSize)
                         continue;
-                    dummy = ppf.Front.separations[i].ImageWidth;
+                    tmpW = ppf.Front.separations[i].ImageWidth;
                     ppf.Front.separations[i].ImageWidth = ppf.Front.separations[i].ImageHeight;
-                    ppf.Front.separations[i].ImageHeight = dummy;
+                    ppf.Front.separations[i].ImageHeight = tmpW;
                 }
                 for (int i = 0; i < ppf.Back.separations.Count; i = i + 1)
                 {
@@ -204,9 +204,9 @@ namespace DraviTix.Classes
 
                     if (!swapSize)
                         continue;
-                    dummy = ppf.Back.separations[i].ImageWidth;
+                    tmpW = ppf.Back.separations[i].ImageWidth;
                     ppf.Back.separations[i].ImageWidth = ppf.Back.separations[i].ImageHeight;
-                    ppf.Back.separations[i].ImageHeight = dummy;
+                    ppf.Back.separations[i].ImageHeight = tmpW;
                 }
             }
         }

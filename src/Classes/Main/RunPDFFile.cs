@@ -54,13 +54,13 @@ namespace DraviTix.Classes.Main
             LogFiles.SaveLogFile("Start job: " + Path.GetFileNameWithoutExtension(pdfPath), 2);
             if (_config.calculate_coverage)
             {
-                PDF2PPF pdf2pff = new PDF2PPF();
-                pdf2pff.Load(pdfPath, _config.resolution.ToInt());
-                if (pdf2pff.ppf == null)
+                PDF2PPF pdf2ppf = new PDF2PPF();
+                pdf2ppf.Load(pdfPath, _config.resolution.ToInt());
+                if (pdf2ppf.ppf == null)
                 {
                     throw new Exception("Failed load file");
                 }
-                mPPF = pdf2pff.ppf;
+                mPPF = pdf2ppf.ppf;
                 ModifyPPFBySettings modifyPPFBySettings = new ModifyPPFBySettings(mPPF, _config, _scheme, !_config.negativ);
                 mPPF = modifyPPFBySettings.ppf; mm.rgb_colors.front = modifyPPFBySettings.rgb_front; mm.rgb_colors.back = modifyPPFBySettings.rgb_back;
                 // This runs only when coverage was calculated, since only that path has real

@@ -42,15 +42,15 @@ namespace DraviTix.Classes.Main
         private myMessage RunFiles(List<TifFileDetails> currentTifsJob, DraviTix.Models.Config _config, JobNameScheme _scheme, string _logID, DateTime _dt, myMessage mm)
         {
             LogFiles.SaveLogFile("Start job: " + string.Join(" ", currentTifsJob.Select(tif => tif.fileName).ToArray()), 2);
-            TIFs2PPF tfif = new TIFs2PPF();
-            tfif.Load(currentTifsJob, _config.resolution.ToInt(), _config.negativ);
+            TIFs2PPF tifs2ppf = new TIFs2PPF();
+            tifs2ppf.Load(currentTifsJob, _config.resolution.ToInt(), _config.negativ);
             // Load catches its own errors and leaves ppf null, so a null here is the only sign
             // that reading the files failed.
-            if (tfif.ppf == null)
+            if (tifs2ppf.ppf == null)
             {
                 throw new Exception("Failed load files");
             }
-            PPF mPPF = tfif.ppf;
+            PPF mPPF = tifs2ppf.ppf;
             ModifyPPFBySettings modifyPPF = new ModifyPPFBySettings(mPPF, _config, _scheme, !_config.negativ);
             mPPF = modifyPPF.ppf;
 

@@ -202,19 +202,19 @@ namespace DraviTix.Classes.Main
                 // The preview width is the image width in millimetres, so one pixel stands for 1
                 // mm, which is why the resolution is then set to 25.4 dpi. The light version
                 // forces the width to 1280. A height of 0 in Scale keeps the aspect ratio.
-                int res = mySep.ImageWidth.PixelToMm(mySep.DPI);
-                int res1 = (mySep.ImageHeight * res / mySep.ImageWidth).ToInt();
+                int previewWidth = mySep.ImageWidth.PixelToMm(mySep.DPI);
+                int previewHeight = (mySep.ImageHeight * previewWidth / mySep.ImageWidth).ToInt();
 
                 Stopwatch sw = new Stopwatch();
                 sw.Start();
-                if (ConfigBase.light_version) res = 1280;
-                sepImage?.Scale((uint)res, 0);
+                if (ConfigBase.light_version) previewWidth = 1280;
+                sepImage?.Scale((uint)previewWidth, 0);
                 sw.Stop();
 
                 mySep.PreviewImage = sepImage;
                 // PreviewImageOrg is a separate copy of the scaled image.
                 mySep.PreviewImageOrg = new MagickImage(sepImage);
-                mySep.ImageWidth = res;
+                mySep.ImageWidth = previewWidth;
                 mySep.ImageHeight = sepImage.Height;
                 mySep.ImageResolutionWidth = 25.4;//protocol of convertion 1 mm
                 mySep.ImageResolutionHeight = 25.4;//protocol of convertion 1 mm
