@@ -311,7 +311,7 @@ namespace DraviTix
             //Resize on import:
 
             int iPPFWidthMM = separation.ImageWidth.PixelToMm(separation.DPI);
-            double dPPFAspectRatio = (double)separation.ImageWidth / (double)separation.ImageHeight;
+            double dPPFAspectRatio = separation.ImageWidth / separation.ImageHeight;
             int iPPFNewHeigth = (iPPFWidthMM / dPPFAspectRatio).ToInt();
 
             separation.PreviewImage?.Resize((uint)iPPFWidthMM, 0);
@@ -352,7 +352,7 @@ namespace DraviTix
             //Resize on import:
 
             int iPPFWidthMM = separation.ImageWidth.PixelToMm(separation.DPI);
-            double dPPFAspectRatio = (double)separation.ImageWidth / (double)separation.ImageHeight;
+            double dPPFAspectRatio = separation.ImageWidth / separation.ImageHeight;
             int iPPFNewHeigth = (iPPFWidthMM / dPPFAspectRatio).ToInt();
 
             separation.PreviewImage?.Resize((uint)iPPFWidthMM, 0);
@@ -413,16 +413,14 @@ namespace DraviTix
                 if (matPic == null || matPic.GetData(true) == null)
                 {
                     System.Runtime.InteropServices.Marshal.FreeHGlobal(imagePtr);
-                    MagickImage tmpP = new MagickImage(ImageMagick.MagickColors.Transparent, (uint)width, (uint)height);
-                    return tmpP;
+                    return new MagickImage(ImageMagick.MagickColors.Transparent, (uint)width, (uint)height);
                 }
             }
             catch (AccessViolationException ex)
             {
                 LogFiles.SaveLogFile("build mat: " + ex.Message, LogFiles.LOG_INFO);
                 System.Runtime.InteropServices.Marshal.FreeHGlobal(imagePtr);
-                MagickImage tmpP = new MagickImage(ImageMagick.MagickColors.Transparent, (uint)width, (uint)height);
-                return tmpP;
+                return new MagickImage(ImageMagick.MagickColors.Transparent, (uint)width, (uint)height);
             }
 
             MagickImage newData;

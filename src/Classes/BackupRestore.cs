@@ -404,11 +404,10 @@ namespace DraviTix.Classes
                     //limpiando
                     objJob = null;
                 }
-                catch (Exception ex)
+                catch
                 {
                     // Any failure while reading the database ends the export and is passed on,
                     // so CreateZip reports the backup as failed.
-                    string sEx = ex.Message;
                     throw;
                 }
             }

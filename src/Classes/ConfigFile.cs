@@ -577,9 +577,8 @@ namespace DraviTix.Classes
                     }
                 }
             }
-            catch (Exception error)
+            catch
             {
-                _ = error.Message;
             }
         }
 

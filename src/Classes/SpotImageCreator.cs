@@ -85,7 +85,6 @@ namespace DraviTix.Classes
                         element.PreviewImageOrg.ConvertGray2Color(color, true);
                         finalSpot = ImageOrientationComposition(CMYKPreview, element.PreviewImageOrg, orientationIndex, CompositeOperator.Over, Channels.All);
                         stopwatch.Stop();
-                        _ = stopwatch.ElapsedMilliseconds;
                     });
             }
             catch (Exception error)

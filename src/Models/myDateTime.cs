@@ -325,9 +325,8 @@ namespace DraviTix.Models
                     }
                 }
             }
-            catch (Exception ex)
+            catch
             {
-                string s = ex.Message;
                 return -1;
             }
             return OK_cnt;

@@ -126,12 +126,12 @@ namespace DraviTix.Classes.Config
         public string getTransparentColorsJson()
         {
             // Entries with empty text or value are left out of what clients receive.
-            return JsonConvert.SerializeObject(Configs.transparent_colors.Select(el => el).Where(el => el.text != string.Empty && el.value != string.Empty).ToList());
+            return JsonConvert.SerializeObject(Configs.transparent_colors.Where(el => el.text != string.Empty && el.value != string.Empty).ToList());
         }
 
         public List<TransparentColor> getTransparentColors()
         {
-            return Configs.transparent_colors.Select(el => el).Where(el => el.text != string.Empty && el.value != string.Empty).ToList();
+            return Configs.transparent_colors.Where(el => el.text != string.Empty && el.value != string.Empty).ToList();
         }
 
         public void Dispose()
@@ -193,7 +193,7 @@ namespace DraviTix.Classes.Config
             List<TransparentColor> jsonobj = JsonConvert.DeserializeObject<List<TransparentColor>>(_json);
             // Only entries with non-empty text and value are stored, but ConfigBase receives the
             // list as it was sent, unfiltered.
-            Configs.transparent_colors = jsonobj.Select(el => el).Where(el => el.text != string.Empty && el.value != string.Empty).ToList(); 
+            Configs.transparent_colors = jsonobj.Where(el => el.text != string.Empty && el.value != string.Empty).ToList(); 
             ConfigBase.TransparentColors = jsonobj;
             SaveConfigs();
         }
@@ -291,9 +291,8 @@ namespace DraviTix.Classes.Config
                 b_active = view.rows[0].value.active_logs;
                 view = null;
             }
-            catch (Exception ex)
+            catch
             {
-                string str = ex.Message;
             }
             return (b_active);
         }
@@ -370,9 +369,8 @@ namespace DraviTix.Classes.Config
                 }
                 view = null;
             }
-            catch (Exception ex)
+            catch
             {
-                string str = ex.Message;
             }
             return (dSchemes);
         }
@@ -395,9 +393,8 @@ namespace DraviTix.Classes.Config
                 Configs = c;
                 SaveConfigs();
             }
-            catch (Exception ex)
+            catch
             {
-                string m = ex.Message;
                 returnParam = -1;
             }
             return returnParam;

@@ -167,7 +167,7 @@ namespace DraviTix.Classes.Main
             Bitmap res1 = new Bitmap(allImages[0].path);
             int width = res1.Width;
 
-            width = ((double)width).PixelToMm((double)res1.HorizontalResolution);
+            width = ((double)width).PixelToMm(res1.HorizontalResolution);
 
             for (int ind = 0; ind < allImages.Count; ind++)
             {
