@@ -320,8 +320,8 @@ namespace DraviTix
             separation.ImageResolutionWidth = 25.4;
             separation.ImageResolutionHeight = 25.4;
 
-            separation.SlicePixelWidth = ExtendedMethods.MmToPixel(ConfigBase.SlideWidth, iConfigResolution);
-            separation.SlicePixelDivision = ExtendedMethods.MmToPixel(ConfigBase.SlideDivision, iConfigResolution);
+            separation.SlicePixelWidth = ExtendedMethods.MmToPixel(ConfigBase.SliceWidth, iConfigResolution);
+            separation.SlicePixelDivision = ExtendedMethods.MmToPixel(ConfigBase.SliceDivision, iConfigResolution);
 
         }
         void FillSeparation(string sSep, byte[] bSep, int start, int end, ref Separation separation)
@@ -362,8 +362,8 @@ namespace DraviTix
             separation.ImageResolutionWidth = 25.4;
             separation.ImageResolutionHeight = 25.4;
 
-            separation.SlicePixelWidth = ExtendedMethods.MmToPixel(ConfigBase.SlideWidth, iConfigResolution);
-            separation.SlicePixelDivision = ExtendedMethods.MmToPixel(ConfigBase.SlideDivision, iConfigResolution);
+            separation.SlicePixelWidth = ExtendedMethods.MmToPixel(ConfigBase.SliceWidth, iConfigResolution);
+            separation.SlicePixelDivision = ExtendedMethods.MmToPixel(ConfigBase.SliceDivision, iConfigResolution);
 
         }
 

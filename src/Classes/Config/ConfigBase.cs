@@ -49,8 +49,8 @@ namespace DraviTix.Classes.Config
         /// <summary>
         /// Slice width and its division for the coverage, in mm.
         /// </summary>
-        public static double SlideWidth { get; set; } = 5;
-        public static double SlideDivision { get; set; } = 1;
+        public static double SliceWidth { get; set; } = 5;
+        public static double SliceDivision { get; set; } = 1;
 
         public static List<Models.Config> Configs { get; set; } = new List<Models.Config>();
         public static List<JobNameScheme> Schemes { get; set; } = new List<JobNameScheme>();

@@ -150,8 +150,8 @@ namespace DraviTix.Classes.Main
                 ss.ImageResolutionWidth = 25.4;//mm
                 ss.ImageResolutionHeight = 25.4;//mm
                 // Slice sizes use the render resolution, not the 1 px/mm preview scale.
-                ss.SlicePixelWidth = ExtendedMethods.MmToPixel(Config.ConfigBase.SlideWidth, imgResolution, 1);
-                ss.SlicePixelDivision = ExtendedMethods.MmToPixel(Config.ConfigBase.SlideDivision, imgResolution, 1);
+                ss.SlicePixelWidth = ExtendedMethods.MmToPixel(Config.ConfigBase.SliceWidth, imgResolution, 1);
+                ss.SlicePixelDivision = ExtendedMethods.MmToPixel(Config.ConfigBase.SliceDivision, imgResolution, 1);
                 myPPF.Front.separations.Add(ss);
             }
             catch { }

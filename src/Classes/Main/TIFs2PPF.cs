@@ -218,8 +218,8 @@ namespace DraviTix.Classes.Main
                 mySep.ImageHeight = sepImage.Height;
                 mySep.ImageResolutionWidth = 25.4;//protocol of convertion 1 mm
                 mySep.ImageResolutionHeight = 25.4;//protocol of convertion 1 mm
-                mySep.SlicePixelWidth = ConfigBase.SlideWidth.MmToPixel(imgResolution);
-                mySep.SlicePixelDivision = ConfigBase.SlideDivision.MmToPixel(imgResolution);
+                mySep.SlicePixelWidth = ConfigBase.SliceWidth.MmToPixel(imgResolution);
+                mySep.SlicePixelDivision = ConfigBase.SliceDivision.MmToPixel(imgResolution);
                 myPPF.Front.separations.Add(mySep);
             }
             catch (Exception ex)
